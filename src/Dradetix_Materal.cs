@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Material lookup by asset name. The dictionary is static, so a second instance, or two pool
+/// entries with the same name, throws on Add.
+/// </summary>
+public class Dradetix_Materal : MonoBehaviour {
+
+    public List<Material> materalePool = new List<Material>();
+
+    static private Dictionary<string, Material> materals = new Dictionary<string, Material>();
+    void Awake()
+    {
+        for (int i = 0, size = materalePool.Count; i < size; ++i)
+        {
+            materals.Add(materalePool[i].name, materalePool[i]);
+        }
+    }
+
+    static public Material GetMateral(string name)
+    {
+        Material m = null;
+        materals.TryGetValue(name, out m);
+        return m;
+    }
+
+    static public Material GetRandomMateral()
+    {
+        // Random.Range with int arguments excludes the upper bound, so this picks a name from
+        // "Level1" to "Level4".
+        int i = Random.Range(1, 5);
+        string str = "Level" + i.ToString("N0");
+        Material m = null;
+        materals.TryGetValue(str, out m);
+        return m;
+    }
+}

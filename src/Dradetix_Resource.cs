@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Sprite lookup by name. Names must be unique across every instance, because the dictionary is
+/// static.
+/// </summary>
+public class Dradetix_Resource : MonoBehaviour {
+
+    public List<Sprite> spritePool = new List<Sprite>();
+
+    static private Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
+    void Awake()
+    {
+        for (int i = 0, size = spritePool.Count; i < size; ++i)
+        {
+            sprites.Add(spritePool[i].name, spritePool[i]);
+        }
+    }
+
+    static public Sprite GetSprite(string name)
+    {
+        Sprite sp = null;
+        sprites.TryGetValue(name, out sp);
+        return sp;
+    }
+
+    static public Sprite GetRandomSprite()
+    {
+        // The upper bound is exclusive, so the keys range from "1" to "4".
+        int i = Random.Range(1, 5);
+        string str = i.ToString("N0");
+        Sprite sp = null;
+        sprites.TryGetValue(str, out sp);
+        return sp;
+    }
+}
