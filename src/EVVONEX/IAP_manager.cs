@@ -105,9 +105,13 @@ namespace EVVONEX
                 new IDs() { { kProductIDConsumable, AppleAppStore.Name }, { kProductNameGooglePlayConsumable_06, GooglePlay.Name } });
             builder.AddProduct(kProductIDConsumable_07, ProductType.Consumable,
                 new IDs() { { kProductIDConsumable, AppleAppStore.Name }, { kProductNameGooglePlayConsumable_07, GooglePlay.Name } });
+            builder.AddProduct(kProductIDConsumable_08, ProductType.Consumable,
+                new IDs() { { kProductIDConsumable, AppleAppStore.Name }, { kProductNameGooglePlayConsumable_08, GooglePlay.Name } });
+            builder.AddProduct(kProductIDConsumable_09, ProductType.Consumable,
+                new IDs() { { kProductIDConsumable, AppleAppStore.Name }, { kProductNameGooglePlayConsumable_09, GooglePlay.Name } });
 
-            // Ids 08 to 10 are never registered, so WithID returns null for them and buying them
-            // does nothing, even though ProcessPurchase has branches for 08 and 09.
+            // Id 10 is never registered, so WithID returns null for it and buying it does nothing;
+            // ProcessPurchase has no branch for it either.
             builder.AddProduct(kProductIDConsumable_11, ProductType.Consumable, new IDs() {
                 { kProductIDConsumable, AppleAppStore.Name }, { kProductNameGooglePlayConsumable_11, GooglePlay.Name }});
             builder.AddProduct(kProductIDConsumable_12, ProductType.Consumable, new IDs() {

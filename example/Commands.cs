@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The commands of the start (shared/DESIGN.md, "The start"): each runs, then one frame passes.
+/// Only `show` and mistakes print.
+/// </summary>
+public static class Commands
+{
+    /// <summary>Set once `quit` has run.</summary>
+    public static bool HasQuit;
+
+    static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
+    {
+        { "down", "down X Y" },
+        { "move", "move X Y" },
+        { "click", "click NAME" },
+        { "pick", "pick NAME N" },
+        { "type", "type NAME TEXT" },
+        { "key", "key NAME" },
+        { "wait", "wait SECONDS" },
+    };
+
+    public static string Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return "";
+        }
+
+        string output = "";
+        try
+        {
+            switch (words[0])
+            {
+                case "down":
+                case "move":
+                    string[] xy = Argument(words).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    Host.SetPointer(Number(xy[0]), Number(xy[1]), true);
+                    break;
+                case "up":
+                    Vector3 at = Input.mousePosition;
+                    Host.SetPointer(at.x, at.y, false);
+                    break;
+                case "click":
+                    Click(Find(words));
+                    break;
+                case "pick":
+                    Part<Dropdown>(words).value = int.Parse(words[2], CultureInfo.InvariantCulture);
+                    break;
+                case "type":
+                    Part<InputField>(words).text = words.Length > 2 ? words[2] : "";
+                    break;
+                case "key":
+                    Host.PressKey(Enum.Parse<KeyCode>(Argument(words), true));
+                    break;
+                case "wait":
+                    Host.RunFor(Number(Argument(words)));
+                    break;
+                case "show":
+                    output = Show();
+                    break;
+                case "quit":
+                    Host.Quit();
+                    HasQuit = true;
+                    return "";
+                default:
+                    return "error: unknown command " + words[0] + "\n";
+            }
+        }
+        catch (ArgumentException e)
+        {
+            return "error: " + e.Message + "\n";
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+        {
+            return "error: usage: " + Usage[words[0]] + "\n";
+        }
+
+        Host.Frame();
+        return output;
+    }
+
+    static void Click(GameObject go)
+    {
+        Button button = go.GetComponent<Button>();
+        Toggle toggle = go.GetComponent<Toggle>();
+        if (button != null && button.enabled)
+        {
+            button.onClick.Invoke();
+        }
+        else if (toggle != null && toggle.enabled)
+        {
+            toggle.isOn = !toggle.isOn;
+        }
+        else
+        {
+            throw new ArgumentException(go.name + " is no button or toggle");
+        }
+    }
+
+    static T Part<T>(string[] words) where T : Component
+    {
+        GameObject go = Find(words);
+        T part = go.GetComponent<T>();
+        if (part == null)
+        {
+            throw new ArgumentException(go.name + " has no " + typeof(T).Name);
+        }
+        return part;
+    }
+
+    // The active object named by the command's first argument.
+    static GameObject Find(string[] words)
+    {
+        string name = words[1];
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            throw new ArgumentException("no active object named " + name);
+        }
+        return go;
+    }
+
+    // Everything after the command word.
+    static string Argument(string[] words)
+    {
+        return words.Length > 2 ? words[1] + " " + words[2] : words[1];
+    }
+
+    static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The screen as text: each active label with its text, each shown line with its points
+    /// (world units: pixel = 360 + 100 x, 640 + 100 y), then the open popup windows.
+    /// </summary>
+    public static string Show()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (Component part in UnityEngine.Object.FindObjectsOfType<Component>())
+        {
+            if (part is Text label && label.enabled && label.text.Length > 0)
+            {
+                text.Append(part.name).Append(": ").Append(label.text).Append('\n');
+            }
+            else if (part is TextMesh mesh && mesh.text.Length > 0)
+            {
+                text.Append(part.name).Append(": ").Append(mesh.text).Append('\n');
+            }
+            else if (part is LineRenderer line && line.enabled && line.positionCount > 0)
+            {
+                text.Append(part.name).Append(':');
+                for (int i = 0; i < line.positionCount; i++)
+                {
+                    Vector3 p = line.GetPosition(i);
+                    text.Append(" (").Append(Format(p.x)).Append(", ").Append(Format(p.y)).Append(')');
+                }
+                text.Append('\n');
+            }
+        }
+
+        text.Append("popups:");
+        foreach (GameObject window in GameScene.Popups)
+        {
+            if (window.activeInHierarchy)
+            {
+                text.Append(' ').Append(window.name);
+            }
+        }
+        return text.Append('\n').ToString();
+    }
+
+    static string Format(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
+    }
+}
