@@ -5,31 +5,31 @@ using UnityEngine;
 /// <summary>
 /// The start: builds and starts the scene, then runs one command a line from standard input (see
 /// Commands). Settings come from the environment:
-///   ONELINE_DATA_DIR     the data folder (Application.persistentDataPath); default: OneLine
+///   DOTS_DATA_DIR     the data folder (Application.persistentDataPath); default: DotsGame
 ///                        under the user's local application data folder
-///   ONELINE_VERSION_URL  the version-check address (Dradetix_CheckVersion._url); empty: no check
-///   ONELINE_OFFLINE      1 or true: no internet (Application.internetReachability)
+///   DOTS_VERSION_URL  the version-check address (Dradetix_CheckVersion._url); empty: no check
+///   DOTS_OFFLINE      1 or true: no internet (Application.internetReachability)
 /// </summary>
 public static class Program
 {
     public static void Main()
     {
-        string dataDir = Environment.GetEnvironmentVariable("ONELINE_DATA_DIR");
+        string dataDir = Environment.GetEnvironmentVariable("DOTS_DATA_DIR");
         if (string.IsNullOrEmpty(dataDir))
         {
-            dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OneLine");
+            dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DotsGame");
         }
         Directory.CreateDirectory(dataDir);
         Application.persistentDataPath = dataDir;
 
-        string offline = Environment.GetEnvironmentVariable("ONELINE_OFFLINE") ?? "";
+        string offline = Environment.GetEnvironmentVariable("DOTS_OFFLINE") ?? "";
         if (offline == "1" || offline.Equals("true", StringComparison.OrdinalIgnoreCase))
         {
             Application.internetReachability = NetworkReachability.NotReachable;
         }
 
         GameScene.Build();
-        GameScene.CheckVersion._url = Environment.GetEnvironmentVariable("ONELINE_VERSION_URL") ?? "";
+        GameScene.CheckVersion._url = Environment.GetEnvironmentVariable("DOTS_VERSION_URL") ?? "";
         GameScene.Start();
 
         string line;

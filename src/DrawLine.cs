@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's path. The click effect follows its last point.
+/// The player's path.
 /// </summary>
 public class DrawLine : MonoBehaviour
 {
@@ -11,7 +11,6 @@ public class DrawLine : MonoBehaviour
         int count = line.positionCount;
         line.positionCount = count + 1;
         line.SetPosition(count, point);
-        EffectAtLastDot();
     }
 
     /// <summary>

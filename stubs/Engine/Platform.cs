@@ -57,7 +57,7 @@ namespace UnityEngine
         {
             get
             {
-                string path = _persistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OneLine");
+                string path = _persistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DotsGame");
                 Directory.CreateDirectory(path);
                 return path;
             }
@@ -65,7 +65,7 @@ namespace UnityEngine
         }
 
         public static string version { get; set; } = "1.0.0";
-        public static string identifier { get { return "com.example.oneline"; } }
+        public static string identifier { get { return "com.example.dots"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
