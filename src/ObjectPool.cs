@@ -47,12 +47,6 @@ public class ObjectPool : Singleton<ObjectPool>
         List<GameObject> pool = GetPool(name);
         GameObject obj;
 
-        // Entries destroyed while in the pool are skipped.
-        while (pool.Count > 0 && pool[pool.Count - 1] == null)
-        {
-            pool.RemoveAt(pool.Count - 1);
-        }
-
         if (pool.Count > 0)
         {
             obj = pool[pool.Count - 1];

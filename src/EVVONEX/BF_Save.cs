@@ -17,13 +17,7 @@ namespace EVVONEX
 		/// </summary>
 		public static string LoadStringLocalData(string key)
 		{
-			string json = BF_PlayerPrefs.GetString(key, string.Empty);
-			if (json == null)
-			{
-				return string.Empty;
-			}
-
-			return json;
+			return BF_PlayerPrefs.GetString(key, string.Empty);
 		}
 	}
 }
