@@ -14,13 +14,15 @@ public class DrawBGLine : MonoBehaviour
 
     /// <summary>
     /// The index is set while the dot is still inactive, because its label reads the index when
-    /// it is enabled.
+    /// it is enabled. Its drag follows the current edit mode, which the edit-mode event set only
+    /// on the dots shown at the time.
     /// </summary>
     public void DrawDot(Vector3 position, int i)
     {
         GameObject dot = Singleton<ObjectPool>.Instance.PopFromPool("Dot", null);
         dot.transform.position = position;
         dot.GetComponent<DotsManager>()._index = i;
+        dot.GetComponent<DragObject>().enabled = P3_GameManager.instance._isEditMode;
         dot.SetActive(true);
     }
 

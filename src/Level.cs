@@ -73,6 +73,7 @@ public class Level : MonoBehaviour {
 		// A locked level shows no stage count; _stage keeps whatever text it had before.
 		if (BF_Singleton<BF_DataManager>.Instance.playerData._levelInfo [_levelID].islock) {
 			_lockImg.gameObject.SetActive (true);
+			_levelBtn.onClick.RemoveListener (LoadStage);
 			_levelBtn.onClick.RemoveListener (BuyLevel);
 			_levelBtn.onClick.AddListener (BuyLevel);
 		} else {

@@ -1,0 +1,120 @@
+using System;
+using System.Globalization;
+using System.IO;
+using EVVONEX;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTests
+{
+    static readonly string LanguageKey = BF_Define.KEY_SETTING_LANGUAGE;
+
+    [Fact]
+    public void StartLoadsTablesAndShowsANewPlayersLevels()
+    {
+        TestGame.NewPlayer();
+        TestGame.Run("click PlayBtn");
+        int language = BF_App.Instance.language;
+        Assert.True(BF_Table.Instance.IsTableComplete());
+        Assert.Equal(language, BF_PlayerPrefs.GetInt(LanguageKey, 3));
+        Assert.Equal(BF_Table.Instance.GetTblStringCommon(1).language[language].str, Label("PlayBtnLabel"));
+        Assert.Equal("LEVEL 1", Label("LevelBtn1Label"));
+        Assert.Equal("0 / 50", Label("LevelBtn1Stage"));
+        Assert.Null(GameObject.Find("LevelBtn1Lock"));
+        for (int i = 2; i <= 10; i++)
+        {
+            Assert.NotNull(GameObject.Find("LevelBtn" + i + "Lock"));
+        }
+    }
+
+    // 3 stands for no saved language.
+    [Theory]
+    [InlineData(2, "en-US", 2)]
+    [InlineData(3, "ko-KR", 0)]
+    [InlineData(3, "es-ES", 2)]
+    [InlineData(3, "fr-FR", 1)]
+    public void LanguageIsTheSavedOneElseTheDevicesOne(int saved, string device, int expected)
+    {
+        TestGame.Ensure();
+        CultureInfo before = CultureInfo.CurrentUICulture;
+        BF_PlayerPrefs.DeleteKey(LanguageKey);
+        if (saved != 3)
+        {
+            BF_PlayerPrefs.SetInt(LanguageKey, saved);
+        }
+        CultureInfo.CurrentUICulture = new CultureInfo(device);
+        BF_App app = new GameObject("App2").AddComponent<BF_App>();
+        TestGame.Run("wait 0");
+        CultureInfo.CurrentUICulture = before;
+        int stored = BF_PlayerPrefs.GetInt(LanguageKey, 3);
+        UnityEngine.Object.Destroy(app.gameObject);
+        BF_PlayerPrefs.SetInt(LanguageKey, 1);
+        TestGame.Run("wait 0");
+        Assert.Equal(expected, app.language);
+        Assert.Equal(expected, stored);
+    }
+
+    [Fact]
+    public void ProgressSurvivesARestart()
+    {
+        TestGame.NewPlayer();
+        TestGame.Player._levelInfo[0].unLockedStageNum = 7;
+        TestGame.Player._hintsNum = 9;
+        Host.Pause(true);
+        TestGame.Player._hintsNum = 0;
+        Host.Pause(false);
+        Assert.Equal(9, TestGame.Player._hintsNum);
+        TestGame.Player._levelInfo[1].islock = false;
+        Host.Quit();
+        DateTime quit = BF_App.Instance._quitTime;
+        BF_App.Instance._quitTime = DateTime.MinValue;
+        BF_DataManager.Instance.playerData = new PlayerData();
+        Host.Pause(false);
+        BF_DataManager.Instance.ClearPlayerLocalData();
+        Assert.Equal(quit, BF_App.Instance._quitTime);
+        Assert.False(TestGame.Player._levelInfo[1].islock);
+        TestGame.Run("click PlayBtn");
+        Assert.Equal("7 / 50", Label("LevelBtn1Stage"));
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ResetRemovesTheStoredCopy(bool cheatPanel)
+    {
+        TestGame.NewPlayer();
+        TestGame.Player._hintsNum = 9;
+        Host.Pause(true);
+        if (cheatPanel)
+        {
+            TestGame.Run("click CheatBtn", "click CheatResetBtn");
+        }
+        else
+        {
+            GameScene.GameManager.ResetData();
+        }
+        Assert.Equal(9, TestGame.Player._hintsNum);
+        Host.Pause(false);
+        Assert.Equal(3, TestGame.Player._hintsNum);
+        Assert.Equal(0, TestGame.Player._levelInfo[0].unLockedStageNum);
+    }
+
+    [Fact]
+    public void TableRowsSkipBlankIdsAndStopAtANonIntegerId()
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "TableData", "t1_rows.txt");
+        File.WriteAllText(file, "index\tgpgsID\nint\tstring\n1\ta\n\tb\n3\tc\r\n1\td\nx\te\n5\tf\n");
+        BF_Table table = new BF_Table();
+        table.InitTblGPGS("TableData/t1_rows.txt?" + DateTime.Now);
+        File.Delete(file);
+        Assert.Equal("d", table.GetTblGPGS(1).gpgsID);
+        Assert.Equal("c", table.GetTblGPGS(3).gpgsID);
+        Assert.False(table.GetTblGPGS(5).hasValue);
+    }
+
+    static string Label(string name)
+    {
+        return GameObject.Find(name).GetComponent<Text>().text;
+    }
+}
