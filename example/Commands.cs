@@ -34,6 +34,9 @@ public static class Commands
         }
 
         string output = "";
+        // Clicks, picks and typed text reach the game inside the next frame, after its Starts, as
+        // Unity's event system delivers them.
+        Action uiEvent = null;
         try
         {
             switch (words[0])
@@ -48,13 +51,17 @@ public static class Commands
                     Host.SetPointer(at.x, at.y, false);
                     break;
                 case "click":
-                    Click(Find(words));
+                    uiEvent = Click(Find(words));
                     break;
                 case "pick":
-                    Part<Dropdown>(words).value = int.Parse(words[2], CultureInfo.InvariantCulture);
+                    Dropdown dropdown = Part<Dropdown>(words);
+                    int option = int.Parse(words[2], CultureInfo.InvariantCulture);
+                    uiEvent = () => dropdown.value = option;
                     break;
                 case "type":
-                    Part<InputField>(words).text = words.Length > 2 ? words[2] : "";
+                    InputField field = Part<InputField>(words);
+                    string text = words.Length > 2 ? words[2] : "";
+                    uiEvent = () => field.text = text;
                     break;
                 case "key":
                     Host.PressKey(Enum.Parse<KeyCode>(Argument(words), true));
@@ -82,21 +89,21 @@ public static class Commands
             return "error: usage: " + Usage[words[0]] + "\n";
         }
 
-        Host.Frame();
+        Host.Frame(uiEvent);
         return output;
     }
 
-    static void Click(GameObject go)
+    static Action Click(GameObject go)
     {
         Button button = go.GetComponent<Button>();
         Toggle toggle = go.GetComponent<Toggle>();
         if (button != null && button.enabled)
         {
-            button.onClick.Invoke();
+            return button.onClick.Invoke;
         }
         else if (toggle != null && toggle.enabled)
         {
-            toggle.isOn = !toggle.isOn;
+            return () => toggle.isOn = !toggle.isOn;
         }
         else
         {

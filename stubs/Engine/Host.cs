@@ -58,8 +58,10 @@ namespace UnityEngine
             }
         }
 
-        /// One frame: input, triggers, Starts, Updates, coroutines, Invokes, end of frame, Destroys.
-        public static void Frame()
+        /// One frame: input, triggers, Starts, UI events (uiEvent: a click, a pick, typed text, run
+        /// as the event system does before the Updates), Updates, coroutines, Invokes, end of
+        /// frame, Destroys.
+        public static void Frame(Action uiEvent = null)
         {
             FrameCount++;
             Now += FrameTime;
@@ -76,6 +78,17 @@ namespace UnityEngine
                 {
                     mb._started = true;
                     Send(mb, "Start");
+                }
+            }
+            if (uiEvent != null)
+            {
+                try
+                {
+                    uiEvent();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
                 }
             }
             foreach (Component c in components)
