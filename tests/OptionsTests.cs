@@ -13,7 +13,7 @@ public class OptionsTests
         try
         {
             TestGame.Run("click OptionBtn");
-            Assert.Equal("Ver " + Application.version, GameObject.Find("VersionText").GetComponent<Text>().text);
+            Assert.Equal("Ver " + Application.version, TestGame.Label("VersionText"));
             TestGame.Run("click SoundToggle", "click SoundEffectToggle");
             Assert.Equal(0, PlayerPrefs.GetInt("Sound", 1));
             Assert.Equal(0, PlayerPrefs.GetInt("SoundEffect", 1));
@@ -52,7 +52,7 @@ public class OptionsTests
         {
             TestGame.Run("click OptionBtn", "pick LanguageDropdown 0");
             Assert.Equal(0, BF_App.Instance.LoadLanguage());
-            Assert.Equal("플레이", GameObject.Find("PlayBtnLabel").GetComponent<Text>().text);
+            Assert.Equal("플레이", TestGame.Label("PlayBtnLabel"));
             foreach (LocalData data in Object.FindObjectsOfType<LocalString>().SelectMany(local => local.locasDatas))
             {
                 Assert.Equal(BF_Table.Instance.GetTblStringCommon(data._stringID).language[0].str, data._text.text);

@@ -16,10 +16,10 @@ public class PlayTests
         TestGame.NewPlayer();
         TestGame.Player._levelInfo[0].unLockedStageNum = 12;
         TestGame.Run("click PlayBtn");
-        Assert.Equal("LEVEL 1", Label("LevelBtn1Label"));
-        Assert.Equal("12 / 50", Label("LevelBtn1Stage"));
+        Assert.Equal("LEVEL 1", TestGame.Label("LevelBtn1Label"));
+        Assert.Equal("12 / 50", TestGame.Label("LevelBtn1Stage"));
         Assert.Null(GameObject.Find("LevelBtn1Lock"));
-        Assert.Equal("LEVEL 3", Label("LevelBtn3Label"));
+        Assert.Equal("LEVEL 3", TestGame.Label("LevelBtn3Label"));
         Assert.NotNull(GameObject.Find("LevelBtn3Lock"));
         TestGame.Run("click LevelBtn1");
         Assert.True(TestGame.IsOpen(GameScene.StageWnd));
@@ -65,8 +65,8 @@ public class PlayTests
         LineRenderer mark = Assert.Single(Object.FindObjectsOfType<TwoWayManager>()).GetComponent<LineRenderer>();
         Assert.True(mark.enabled);
         Assert.Equal(new[] { new Vector3(-2, -2, -0.8f), new Vector3(2, 2, -0.8f) }, Points(mark));
-        Assert.Equal("Lv 1", Label("CurLevelText"));
-        Assert.Equal("8", Label("CurStageText"));
+        Assert.Equal("Lv 1", TestGame.Label("CurLevelText"));
+        Assert.Equal("8", TestGame.Label("CurStageText"));
     }
 
     [Fact]
@@ -152,7 +152,7 @@ public class PlayTests
         TestGame.Run("click HintBtn", "wait 1");
         Assert.Equal(3, Gm._lineHint.positionCount);
         Assert.Equal(new[] { "1", "2", "3" }, Markers());
-        Assert.Equal("4", Label("HintNumText"));
+        Assert.Equal("4", TestGame.Label("HintNumText"));
         TestGame.Run("click HintBtn", "wait 2");
         Assert.Equal(new[] { "1, 4", "2", "3, 5", "6" }, Markers());
         TestGame.Run("click HintBtn", "wait 2", "click HintBtn", "wait 2");
@@ -166,7 +166,7 @@ public class PlayTests
         Play(1);
         TestGame.Player._hintsNum = 1;
         TestGame.Run("click HintBtn", "wait 1");
-        Assert.Equal("Free AD", Label("HintNumText"));
+        Assert.Equal("Free AD", TestGame.Label("HintNumText"));
         TestGame.Run("click HintBtn");
         Assert.True(TestGame.IsOpen(GameScene.FreeHintPop));
     }
@@ -206,10 +206,5 @@ public class PlayTests
     static string[] Markers()
     {
         return Object.FindObjectsOfType<Hint_manager>().OrderBy(h => h.name).Select(h => h._text.text).ToArray();
-    }
-
-    static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<Text>().text;
     }
 }

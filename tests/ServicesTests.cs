@@ -94,15 +94,15 @@ public class ServicesTests
         try
         {
             TestGame.Run("click CheatBtn", "wait 0.1");
-            Assert.Equal(TestGame.Player._daily_Reward_remain_time.ToString(), Text("CheatRemainingTime"));
+            Assert.Equal(TestGame.Player._daily_Reward_remain_time.ToString(), TestGame.Label("CheatRemainingTime"));
             TestGame.Run("type CheatHintInput 5", "click CheatHintBtn");
             Assert.Equal(8, TestGame.Player._hintsNum);
-            Assert.Equal("8", Text("HintNumText"));
+            Assert.Equal("8", TestGame.Label("HintNumText"));
             TestGame.Run("click CheatItemTestBtn");
             Assert.Equal(11, TestGame.Player._hintsNum);
             TestGame.Run("type CheatLevelInput 3", "type CheatStageInput 7", "click CheatUnlockBtn", "click PlayBtn");
             Assert.Null(GameObject.Find("LevelBtn3Lock"));
-            Assert.StartsWith("7 / ", Text("LevelBtn3Stage"));
+            Assert.StartsWith("7 / ", TestGame.Label("LevelBtn3Stage"));
         }
         finally
         {
@@ -214,10 +214,5 @@ public class ServicesTests
         Dradetix_Vibration.Vibrate(new long[] { 100, 200 }, 1);
         Dradetix_Vibration.Cancel();
         return AndroidJavaObject.Calls.Where(call => call.StartsWith("vibrate(") || call == "cancel()").ToArray();
-    }
-
-    static string Text(string name)
-    {
-        return GameObject.Find(name).GetComponent<Text>().text;
     }
 }

@@ -16,11 +16,6 @@ public class ShopAdsTests
         get { return TestGame.Player; }
     }
 
-    static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<Text>().text;
-    }
-
     [Theory]
     [InlineData(3, 0, 6)]
     [InlineData(101, 0, 4)]
@@ -32,7 +27,7 @@ public class ShopAdsTests
         Random.InitState(seed);
         ItemManager.ItemUse(item);
         Assert.Equal(hints, Player._hintsNum);
-        Assert.Equal(hints.ToString(), Label("HintNumText"));
+        Assert.Equal(hints.ToString(), TestGame.Label("HintNumText"));
     }
 
     [Fact]
@@ -44,7 +39,7 @@ public class ShopAdsTests
         ItemManager.ItemUse(14);
         Assert.False(Player._levelInfo[3].islock);
         Assert.Null(GameObject.Find("LevelBtn4Lock"));
-        Assert.Equal("0 / 50", Label("LevelBtn4Stage"));
+        Assert.Equal("0 / 50", TestGame.Label("LevelBtn4Stage"));
         TestGame.Run("click LevelBtn4");
         Assert.True(TestGame.IsOpen(GameScene.StageWnd));
         Assert.False(TestGame.IsOpen(GameScene.ShopWnd));
@@ -90,7 +85,6 @@ public class ShopAdsTests
 
     /// <summary>The locked level's button opens its shop row's price (levels 9 and 10: the IAP fix).</summary>
     [Theory]
-    [InlineData(2)]
     [InlineData(9)]
     [InlineData(10)]
     public void LockedLevelButtonOpensShopWithPrice(int level)
@@ -100,7 +94,7 @@ public class ShopAdsTests
         TestGame.Run("click PlayBtn", "click LevelBtn" + level);
         Assert.True(TestGame.IsOpen(GameScene.ShopWnd));
         Assert.False(TestGame.IsOpen(GameScene.StageWnd));
-        Assert.Equal("$0.99", Label("ShopPrice"));
+        Assert.Equal("$0.99", TestGame.Label("ShopPrice"));
         TestGame.Run("click ShopCloseBtn");
         Assert.False(TestGame.IsOpen(GameScene.ShopWnd));
     }

@@ -18,9 +18,9 @@ public class StartTests
         int language = BF_App.Instance.language;
         Assert.True(BF_Table.Instance.IsTableComplete());
         Assert.Equal(language, BF_PlayerPrefs.GetInt(LanguageKey, 3));
-        Assert.Equal(BF_Table.Instance.GetTblStringCommon(1).language[language].str, Label("PlayBtnLabel"));
-        Assert.Equal("LEVEL 1", Label("LevelBtn1Label"));
-        Assert.Equal("0 / 50", Label("LevelBtn1Stage"));
+        Assert.Equal(BF_Table.Instance.GetTblStringCommon(1).language[language].str, TestGame.Label("PlayBtnLabel"));
+        Assert.Equal("LEVEL 1", TestGame.Label("LevelBtn1Label"));
+        Assert.Equal("0 / 50", TestGame.Label("LevelBtn1Stage"));
         Assert.Null(GameObject.Find("LevelBtn1Lock"));
         for (int i = 2; i <= 10; i++)
         {
@@ -75,7 +75,7 @@ public class StartTests
         Assert.Equal(quit, BF_App.Instance._quitTime);
         Assert.False(TestGame.Player._levelInfo[1].islock);
         TestGame.Run("click PlayBtn");
-        Assert.Equal("7 / 50", Label("LevelBtn1Stage"));
+        Assert.Equal("7 / 50", TestGame.Label("LevelBtn1Stage"));
     }
 
     [Theory]
@@ -111,10 +111,5 @@ public class StartTests
         Assert.Equal("d", table.GetTblGPGS(1).gpgsID);
         Assert.Equal("c", table.GetTblGPGS(3).gpgsID);
         Assert.False(table.GetTblGPGS(5).hasValue);
-    }
-
-    static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<Text>().text;
     }
 }

@@ -88,6 +88,12 @@ public static class TestGame
         Run("up", "wait 0.1");
     }
 
+    /// <summary>The text of the UI label named name.</summary>
+    public static string Label(string name)
+    {
+        return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
     public static bool IsOpen(GameObject window)
     {
         return window.activeInHierarchy;

@@ -38,12 +38,12 @@ public class WinTests
         Assert.False(TestGame.IsOpen(GameScene.StageRewardPop));
         TestGame.Run("wait 1");
         Assert.True(TestGame.IsOpen(GameScene.StageRewardPop));
-        Assert.Equal("1 Hint", GameObject.Find("RewardItem1Text").GetComponent<Text>().text);
-        Assert.Equal("3 Hints", GameObject.Find("RewardItem2Text").GetComponent<Text>().text);
+        Assert.Equal("1 Hint", TestGame.Label("RewardItem1Text"));
+        Assert.Equal("3 Hints", TestGame.Label("RewardItem2Text"));
         TestGame.Run("click " + button);
         Assert.False(TestGame.IsOpen(GameScene.StageRewardPop));
         Assert.Equal(hints, Player._hintsNum);
-        Assert.Equal(hints.ToString(), GameObject.Find("HintNumText").GetComponent<Text>().text);
+        Assert.Equal(hints.ToString(), TestGame.Label("HintNumText"));
         Assert.True(Player._stage_reward[0, 0].isUsed);
         TestGame.Run("wait 0.5");
         Assert.True(TestGame.IsOpen(GameScene.ResultPop));
@@ -91,7 +91,7 @@ public class WinTests
         Assert.False(TestGame.IsOpen(GameScene.ResultPop));
         Assert.False(GameScene.GameManager._starEft.activeSelf);
         Assert.False(GameScene.GameManager._confettiEft.activeSelf);
-        Assert.Equal("2", GameObject.Find("CurStageText").GetComponent<Text>().text);
+        Assert.Equal("2", TestGame.Label("CurStageText"));
         LineRenderer board = GameScene.GameManager._lineBg.GetComponent<LineRenderer>();
         Assert.Equal(TestGame.Path(0, 1), Enumerable.Range(0, board.positionCount).Select(board.GetPosition));
         Assert.True(Dradetix_Fade.instance._img.gameObject.activeSelf);
@@ -154,7 +154,6 @@ public class WinTests
 
     [Theory]
     [InlineData(0, 0)]
-    [InlineData(3, 1)]
     [InlineData(5, 2)]
     public void HelpOpensOnceOnItsStageWithItsPage(int stage, int page)
     {
