@@ -11,11 +11,6 @@ namespace UnityEngine
             Write(message == null ? "Null" : message.ToString(), null);
         }
 
-        public static void LogWarning(object message)
-        {
-            Write(message == null ? "Null" : message.ToString(), null);
-        }
-
         public static void LogError(object message)
         {
             Write(message == null ? "Null" : message.ToString(), null);

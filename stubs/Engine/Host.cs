@@ -356,14 +356,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutine(Coroutine co)
-        {
-            if (co is not null)
-            {
-                co._done = true;
-            }
-        }
-
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in _coroutines)

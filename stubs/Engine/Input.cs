@@ -63,12 +63,6 @@ namespace UnityEngine
             return _keys.Contains(key);
         }
 
-        /// A key is held only during the frame it goes down.
-        public static bool GetKey(KeyCode key)
-        {
-            return _keys.Contains(key);
-        }
-
         internal static void SetPointer(float x, float y, bool pressed)
         {
             _pendingPosition = new Vector3(x, y, 0f);

@@ -345,10 +345,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return _enabled && _gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -362,16 +358,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Host.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Host.StopCoroutine(routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Host.StopCoroutines(this);
         }
 
         /// Calls the method of this name (private too) after time seconds of game time.

@@ -128,7 +128,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 6.4f;
-        public bool orthographic { get; set; } = true;
 
         /// The first enabled camera of an active object tagged "MainCamera".
         public static Camera main
@@ -158,15 +157,6 @@ namespace UnityEngine
             return new Vector3(cam.x + (position.x - Screen.width / 2f) * UnitsPerPixel,
                 cam.y + (position.y - Screen.height / 2f) * UnitsPerPixel,
                 cam.z + position.z);
-        }
-
-        /// z of the result = distance in front of the camera.
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 cam = transform.position;
-            return new Vector3((position.x - cam.x) / UnitsPerPixel + Screen.width / 2f,
-                (position.y - cam.y) / UnitsPerPixel + Screen.height / 2f,
-                position.z - cam.z);
         }
 
         /// From the pixel's world x-y at the camera's z, along +z.

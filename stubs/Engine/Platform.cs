@@ -176,12 +176,6 @@ namespace UnityEngine
             store.strings.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            _store = new Store();
-            _loadedFrom = FilePath;
-        }
-
         public static void Save()
         {
             Store store = Values;
