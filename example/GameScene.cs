@@ -26,7 +26,7 @@
 //   OptionWnd:        SoundToggle, SoundEffectToggle, VibrateToggle, LanguageDropdown
 //                     (0 Korean, 1 English, 2 Spanish), OptionCloseBtn (text VersionText)
 //   CheatWnd:         inputs CheatHintInput, CheatLevelInput, CheatStageInput; CheatHintBtn,
-//                     CheatUnlockBtn, CheatResetBtn, CheatItemTestBtn, CheatCloseBtn
+//                     CheatUnlockBtn, CheatResetBtn, CheatItemTestBtn, CheatKeyboardBtn, CheatCloseBtn
 //                     (text CheatRemainingTime)
 using System;
 using System.Collections.Generic;
@@ -449,6 +449,7 @@ public static class GameScene
         cheat._btnUnlockStage = AddButton(CheatWnd, "CheatUnlockBtn", "UNLOCK");
         cheat._btnReset = AddButton(CheatWnd, "CheatResetBtn", "RESET DATA", cheat.ResetData);
         AddButton(CheatWnd, "CheatItemTestBtn", "ITEM TEST", cheat.ItemTest);
+        AddButton(CheatWnd, "CheatKeyboardBtn", "KEYBOARD", cheat.OpenKeyboard);
         cheat._remainingTimeText = AddLabel(CheatWnd, "CheatRemainingTime", "");
         CloseButton(CheatWnd, "CheatCloseBtn", false);
     }

@@ -100,6 +100,9 @@ public class ServicesTests
             Assert.Equal("8", TestGame.Label("HintNumText"));
             TestGame.Run("click CheatItemTestBtn");
             Assert.Equal(11, TestGame.Player._hintsNum);
+            int keyboards = TouchScreenKeyboard.opened.Count;
+            TestGame.Run("click CheatKeyboardBtn");
+            Assert.Equal(keyboards + 1, TouchScreenKeyboard.opened.Count);
             TestGame.Run("type CheatLevelInput 3", "type CheatStageInput 7", "click CheatUnlockBtn", "click PlayBtn");
             Assert.Null(GameObject.Find("LevelBtn3Lock"));
             Assert.StartsWith("7 / ", TestGame.Label("LevelBtn3Stage"));
