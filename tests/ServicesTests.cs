@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -33,19 +32,13 @@ public class ServicesTests
             Dradetix_CheckVersion check = go.AddComponent<Dradetix_CheckVersion>();
             check._url = url;
             check._updatePop = GameScene.UpdatePop;
-            // Frames until the popup opens, or half a second after the server answered (3 s at most).
-            Stopwatch clock = Stopwatch.StartNew();
-            double end = 3;
-            while (!GameScene.UpdatePop.activeSelf && clock.Elapsed.TotalSeconds < end)
-            {
-                end = served.IsCompleted ? Math.Min(end, clock.Elapsed.TotalSeconds + 0.5) : end;
-                TestGame.Run("wait 0.1");
-            }
+            TestGame.Run("wait 0.1");
             Assert.Equal(opens, TestGame.IsOpen(GameScene.UpdatePop));
-            Assert.Equal(online && answer != null, served.IsCompletedSuccessfully);
+            bool requested = online && answer != null;
+            Assert.Equal(requested, served.Wait(requested ? 2000 : 0));
             if (opens)
             {
-                TestGame.Run("wait 0.1", "click UpdateOkBtn");
+                TestGame.Run("click UpdateOkBtn");
                 Assert.Equal(GameScene.StoreUrl + Application.identifier, Host.OpenedUrls.Last());
                 Assert.False(TestGame.IsOpen(GameScene.UpdatePop));
             }
