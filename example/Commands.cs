@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +14,9 @@ public static class Commands
 {
     /// <summary>Set once `quit` has run.</summary>
     public static bool HasQuit;
+
+    // The share intent's text, as the Android bridge stand-in records it.
+    const string SharedText = "putExtra(EXTRA_TEXT, ";
 
     static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
     {
@@ -147,7 +151,8 @@ public static class Commands
 
     /// <summary>
     /// The screen as text: each active label with its text, each shown line with its points
-    /// (world units: pixel = 360 + 100 x, 640 + 100 y), then the open popup windows.
+    /// (world units: pixel = 360 + 100 x, 640 + 100 y), the open popup windows, then what the
+    /// device did.
     /// </summary>
     public static string Show()
     {
@@ -182,7 +187,43 @@ public static class Commands
                 text.Append(' ').Append(window.name);
             }
         }
-        return text.Append('\n').ToString();
+        text.Append('\n');
+        ShowDevice(text);
+        return text.ToString();
+    }
+
+    // What the stand-ins recorded of the device, a line each where there is something.
+    static void ShowDevice(StringBuilder text)
+    {
+        if (BannerView.current != null && BannerView.current.isShown)
+        {
+            text.Append("banner: shown\n");
+        }
+        int videos = RewardBasedVideoAd.Instance.showCount;
+        if (InterstitialAd.showCount > 0 || videos > 0)
+        {
+            text.Append("ads: interstitial ").Append(InterstitialAd.showCount).Append(", video ").Append(videos).Append('\n');
+        }
+        ShowList(text, "opened", Host.OpenedUrls);
+        string shared = AndroidJavaObject.Calls.FindLast(call => call.StartsWith(SharedText));
+        if (shared != null)
+        {
+            text.Append("shared: ").Append(shared, SharedText.Length, shared.Length - SharedText.Length - 1).Append('\n');
+        }
+        ShowList(text, "achievements", Social.reportedProgress);
+        int vibrations = AndroidJavaObject.Calls.FindAll(call => call.StartsWith("vibrate(")).Count;
+        if (vibrations > 0)
+        {
+            text.Append("vibrations: ").Append(vibrations).Append('\n');
+        }
+    }
+
+    static void ShowList(StringBuilder text, string name, List<string> items)
+    {
+        if (items.Count > 0)
+        {
+            text.Append(name).Append(": ").Append(string.Join(" ", items)).Append('\n');
+        }
     }
 
     static string Format(float value)

@@ -13,7 +13,7 @@
 //                CurStageText, HintNumText, DebugText
 //   ResultPop:        ResultNextBtn, ResultLevelClearBtn
 //   StageRewardPop:   RewardGet1Btn, RewardGet2Btn (texts RewardItem1Text, RewardItem2Text)
-//   HelpPop:          HelpCloseBtn (pages HelpPage1 .. HelpPage3)
+//   HelpPop:          HelpCloseBtn (pages HelpPage1 .. HelpPage3, texts HelpPageNLabel)
 //   ComingSoonPop:    ComingSoonCloseBtn
 //   FreeHintPop:      FreeHint1Btn, FreeHint3Btn, FreeHintCloseBtn
 //   UnlockingPop:     UnlockingCloseBtn
@@ -22,11 +22,12 @@
 //   QuitWnd:          QuitBtn, QuitCancelBtn
 //   RewardNotReadyPop: RewardNotReadyCloseBtn
 //   NoInternetPop:    NoInternetCloseBtn
-//   ShopWnd:          ShopBuyBtn, ShopBuyLevelBtn, ShopCloseBtn (text ShopPrice)
+//   ShopWnd:          ShopBuyBtn, ShopCloseBtn (text ShopPrice)
 //   OptionWnd:        SoundToggle, SoundEffectToggle, VibrateToggle, LanguageDropdown
 //                     (0 Korean, 1 English, 2 Spanish), OptionCloseBtn (text VersionText)
 //   CheatWnd:         inputs CheatHintInput, CheatLevelInput, CheatStageInput; CheatHintBtn,
-//                     CheatUnlockBtn, CheatResetBtn, CheatItemTestBtn, CheatKeyboardBtn, CheatCloseBtn
+//                     CheatUnlockBtn, CheatBuyLevelBtn, CheatResetBtn, CheatItemTestBtn,
+//                     CheatKeyboardBtn, CheatCloseBtn
 //                     (text CheatRemainingTime)
 using System;
 using System.Collections.Generic;
@@ -352,14 +353,6 @@ public static class GameScene
         shop._price = AddLabel(ShopWnd, "ShopPrice", "");
         shop._btnBuy = AddButton(ShopWnd, "ShopBuyBtn", "BUY");
         shop._btnClose = AddButton(ShopWnd, "ShopCloseBtn", "X");
-
-        // The level-2 unlock item, bought by its own button.
-        Button buyLevelBtn = AddButton(ShopWnd, "ShopBuyLevelBtn", "UNLOCK LEVEL 2");
-        BuyLevel buyLevel = buyLevelBtn.gameObject.AddComponent<BuyLevel>();
-        buyLevel._buyBtn = buyLevelBtn;
-        buyLevel._levelID = 12;
-        buyLevel._shopID = 1;
-        buyLevel._selectedLevel = Levels[1].gameObject;
     }
 
     static void BuildPopups(Transform popups)
@@ -370,6 +363,7 @@ public static class GameScene
         ResultPop_Manager result = ResultPop.GetComponent<ResultPop_Manager>();
         result._btnNext = AddButton(ResultPop, "ResultNextBtn", "NEXT", null, 8);
         result._btnLevelClear = AddButton(ResultPop, "ResultLevelClearBtn", "LEVEL CLEAR", null, 9);
+        result._btnLevelClear.gameObject.SetActive(false);
 
         StageRewardPop = Window(popups, "StageRewardPop", typeof(P3_StageRewardManager));
         P3_StageRewardManager reward = StageRewardPop.GetComponent<P3_StageRewardManager>();
@@ -383,6 +377,7 @@ public static class GameScene
         for (int i = 0; i < pages.Length; i++)
         {
             pages[i] = Make<Image>("HelpPage" + (i + 1), HelpPop.transform).gameObject;
+            AddLabel(pages[i], "HelpPage" + (i + 1) + "Label", "HELP " + (i + 1));
         }
         HelpPop.GetComponent<P3_HelpManager>()._pages = pages;
         CloseButton(HelpPop, "HelpCloseBtn", false);
@@ -447,6 +442,13 @@ public static class GameScene
         cheat._unlockStage = Make<InputField>("CheatStageInput", CheatWnd.transform);
         cheat._btnHint = AddButton(CheatWnd, "CheatHintBtn", "ADD HINTS");
         cheat._btnUnlockStage = AddButton(CheatWnd, "CheatUnlockBtn", "UNLOCK");
+        // The level-2 unlock item, given without a store.
+        Button buyLevelBtn = AddButton(CheatWnd, "CheatBuyLevelBtn", "UNLOCK LEVEL 2");
+        BuyLevel buyLevel = buyLevelBtn.gameObject.AddComponent<BuyLevel>();
+        buyLevel._buyBtn = buyLevelBtn;
+        buyLevel._levelID = 12;
+        buyLevel._shopID = 1;
+        buyLevel._selectedLevel = Levels[1].gameObject;
         cheat._btnReset = AddButton(CheatWnd, "CheatResetBtn", "RESET DATA", cheat.ResetData);
         AddButton(CheatWnd, "CheatItemTestBtn", "ITEM TEST", cheat.ItemTest);
         AddButton(CheatWnd, "CheatKeyboardBtn", "KEYBOARD", cheat.OpenKeyboard);

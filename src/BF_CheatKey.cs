@@ -18,8 +18,8 @@ public class BF_CheatKey : BF_Singleton_MonoBehaviour<BF_CheatKey>
 		{
 			int language = BF_App.Instance.LoadLanguage();
 			language++;
-			// Wraps after 3, so the stored value cycles 0, 1, 2, 3 and back to 0.
-			if(language == 4)
+			// Wraps after 2, so the stored value cycles 0, 1, 2 and back to 0.
+			if(language == 3)
 			{
 				language = 0;
 			}

@@ -32,12 +32,14 @@ public class LocalString : MonoBehaviour {
 		}
 		
 		EventManager.OnChangeLanguage 	+= Refresh;
+		EventManager.OnPlaydataLoaded 	+= Refresh;
 		
 	}
 	
 	void OnDisable(){
 		
 		EventManager.OnChangeLanguage 	-= Refresh;
+		EventManager.OnPlaydataLoaded 	-= Refresh;
 	}
 
 

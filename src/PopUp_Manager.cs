@@ -50,8 +50,13 @@ public class PopUp_Manager : Singleton<PopUp_Manager>
         switch (_menu)
         {
             case Menu.Depth3_game:
-                // Sends the board's pieces back to the pool.
-                EventManager.SetQuitStage();
+                // Puts the board away as loading a stage does; ClearLine also sends its pieces
+                // back to the pool.
+                P3_GameManager game = P3_GameManager.instance;
+                game._lineBg.ClearLine();
+                game._lineHint.SetVertexCount(0);
+                game._line.GetComponent<LineRenderer>().SetVertexCount(0);
+                game._lineTemp.SetVertexCount(0);
                 Dradetix_Popup.instance.Show(_stageWnd);
                 _menu = Menu.Depth2_stage;
                 break;

@@ -77,7 +77,7 @@ public class OptionsTests
                 TestGame.Run("key F1");
                 return BF_App.Instance.LoadLanguage();
             }).ToArray();
-            Assert.Equal(new[] { 1, 2, 3, 0 }, stored);
+            Assert.Equal(new[] { 1, 2, 0, 1 }, stored);
         }
         finally
         {

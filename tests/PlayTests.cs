@@ -19,14 +19,16 @@ public class PlayTests
         Assert.Equal("LEVEL 1", TestGame.Label("LevelBtn1Label"));
         Assert.Equal("12 / 50", TestGame.Label("LevelBtn1Stage"));
         Assert.Null(GameObject.Find("LevelBtn1Lock"));
-        Assert.Equal("LEVEL 3", TestGame.Label("LevelBtn3Label"));
-        Assert.NotNull(GameObject.Find("LevelBtn3Lock"));
+        Assert.Equal("LEVEL 10", TestGame.Label("LevelBtn10Label"));
+        Assert.NotNull(GameObject.Find("LevelBtn10Lock"));
         TestGame.Run("click LevelBtn1");
         Assert.True(TestGame.IsOpen(GameScene.StageWnd));
         Assert.Equal(0, TestGame.Player._selectlevel);
-        TestGame.Run("click PlayBtn", "click LevelBtn3");
+        GameScene.ShopWnd.GetComponent<P3_Shop>()._price.text = "";
+        TestGame.Run("click PlayBtn", "click LevelBtn10");
         Assert.True(TestGame.IsOpen(GameScene.ShopWnd));
-        Assert.Equal(2, GameScene.ShopWnd.GetComponent<P3_Shop>()._levelID);
+        Assert.Equal(9, GameScene.ShopWnd.GetComponent<P3_Shop>()._levelID);
+        Assert.Equal("$0.99", TestGame.Label("ShopPrice"));
     }
 
     // After a reset a level the player had opened is locked again: it may only offer the shop.

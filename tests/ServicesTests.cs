@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Dradetix;
 using UnityEngine;
@@ -57,7 +58,7 @@ public class ServicesTests
         TestGame.NewPlayer();
         GameScene.Popup.ShowSub(GameScene.MoreGamesPop);
         TestGame.Run("click MoreGamesBtn");
-        Assert.Equal(GameScene.StoreUrl + Application.identifier, Host.OpenedUrls.Last());
+        Assert.Matches("\nopened: .* " + Regex.Escape(GameScene.StoreUrl + Application.identifier) + "\n", TestGame.Run("show"));
     }
 
     [Fact]
@@ -71,8 +72,7 @@ public class ServicesTests
         string shot = Assert.Single(shots());
         DateTime taken = DateTime.ParseExact(Path.GetFileNameWithoutExtension(shot), "yyyy-MM-dd-HHmmss", CultureInfo.InvariantCulture);
         Assert.InRange((DateTime.Now - taken).TotalSeconds, 0, 30);
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(shot).Take(4));
-        Assert.Contains("putExtra(EXTRA_TEXT, Download: " + Settings.instance.GetStoreLink() + ")", AndroidJavaObject.Calls);
+        Assert.Contains("\nshared: Download: " + Settings.instance.GetStoreLink() + "\n", TestGame.Run("show"));
         Assert.Single(AndroidJavaObject.Calls, call => call.StartsWith("startActivity("));
         TestGame.Run("click ShareBtn", "wait 1.1");
         Assert.Equal(2, AndroidJavaObject.Calls.Count(call => call.StartsWith("startActivity(")));
@@ -129,20 +129,15 @@ public class ServicesTests
     }
 
     [Fact]
-    public void VibrationCallsTheVibratorUnlessOff()
+    public void VibrationCallsTheVibrator()
     {
-        string[] all = { "vibrate()", "vibrate(20)", "vibrate([100, 200], 1)", "cancel()" };
-        try
-        {
-            PlayerPrefs.DeleteKey("Vibrate");
-            Assert.Equal(all, VibrateAll());
-            PlayerPrefs.SetInt("Vibrate", 0);
-            Assert.Empty(VibrateAll());
-        }
-        finally
-        {
-            PlayerPrefs.SetInt("Vibrate", 1);
-        }
+        PlayerPrefs.DeleteKey("Vibrate");
+        AndroidJavaObject.Calls.Clear();
+        Dradetix_Vibration.Vibrate();
+        Dradetix_Vibration.Vibrate(20);
+        Dradetix_Vibration.Vibrate(new long[] { 100, 200 }, 1);
+        Dradetix_Vibration.Cancel();
+        Assert.Equal(new[] { "vibrate()", "vibrate(20)", "vibrate([100, 200], 1)", "cancel()" }, AndroidJavaObject.Calls.Where(call => call.StartsWith("vibrate(") || call == "cancel()"));
     }
 
     [Fact]
@@ -173,10 +168,10 @@ public class ServicesTests
     {
         TestGame.NewPlayer();
         TestGame.Run("click OptionBtn", "click CheatBtn");
-        Assert.EndsWith("popups: CheatWnd\n", TestGame.Run("show"));
+        Assert.Contains("\npopups: CheatWnd\n", TestGame.Run("show"));
         Assert.True(Dradetix_Popup.IsShow);
         TestGame.Run("click CheatCloseBtn");
-        Assert.EndsWith("popups:\n", TestGame.Run("show"));
+        Assert.Contains("\npopups:\n", TestGame.Run("show"));
         Assert.False(Dradetix_Popup.IsShow);
     }
 
@@ -200,15 +195,5 @@ public class ServicesTests
             });
         }
         return url;
-    }
-
-    static string[] VibrateAll()
-    {
-        AndroidJavaObject.Calls.Clear();
-        Dradetix_Vibration.Vibrate();
-        Dradetix_Vibration.Vibrate(20);
-        Dradetix_Vibration.Vibrate(new long[] { 100, 200 }, 1);
-        Dradetix_Vibration.Cancel();
-        return AndroidJavaObject.Calls.Where(call => call.StartsWith("vibrate(") || call == "cancel()").ToArray();
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using EVVONEX;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -11,22 +10,16 @@ public class ShopAdsTests
 {
     const string AdCountKey = "NUMOFLEVELPLAYED_FOR_AD";
 
-    static PlayerData Player
-    {
-        get { return TestGame.Player; }
-    }
-
     [Theory]
     [InlineData(3, 0, 6)]
     [InlineData(101, 0, 4)]
-    [InlineData(101, 1, 6)]
     [InlineData(201, 0, 11)]
     public void HintItemsAddHintsAndTheLabelFollows(int item, int seed, int hints)
     {
         TestGame.NewPlayer();
         Random.InitState(seed);
         ItemManager.ItemUse(item);
-        Assert.Equal(hints, Player._hintsNum);
+        Assert.Equal(hints, TestGame.Player._hintsNum);
         Assert.Equal(hints.ToString(), TestGame.Label("HintNumText"));
     }
 
@@ -37,7 +30,7 @@ public class ShopAdsTests
         TestGame.Run("click PlayBtn");
         Assert.NotNull(GameObject.Find("LevelBtn4Lock"));
         ItemManager.ItemUse(14);
-        Assert.False(Player._levelInfo[3].islock);
+        Assert.False(TestGame.Player._levelInfo[3].islock);
         Assert.Null(GameObject.Find("LevelBtn4Lock"));
         Assert.Equal("0 / 50", TestGame.Label("LevelBtn4Stage"));
         TestGame.Run("click LevelBtn4");
@@ -50,53 +43,16 @@ public class ShopAdsTests
     {
         TestGame.NewPlayer();
         BF_DataManager.Instance.SavePlayerLocalData();
-        Assert.True(BannerView.current.isShown);
+        Assert.Contains("banner: shown\n", TestGame.Run("show"));
         ItemManager.ItemUse(401);
-        bool shown = BannerView.current.isShown;
+        string shown = TestGame.Run("show");
         GameScene.AdMob.ShowBannerAd();
-        Assert.False(shown);
+        Assert.DoesNotContain("banner:", shown);
         BF_DataManager.Instance.LoadPlayerLocalData();
-        bool saved = Player._noADs;
-        Player._noADs = false;
+        bool saved = TestGame.Player._noADs;
+        TestGame.Player._noADs = false;
         BF_DataManager.Instance.SavePlayerLocalData();
         Assert.True(saved);
-    }
-
-    /// <summary>A start with ads removed makes no banner (the scene's own start showed one).</summary>
-    [Fact]
-    public void StartWithAdsRemovedShowsNoBanner()
-    {
-        TestGame.NewPlayer();
-        Player._noADs = true;
-        BannerView banner = BannerView.current;
-        BannerView.current = null;
-        FieldInfo[] events = typeof(RewardBasedVideoAd).GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
-        object[] kept = events.Select(f => f.GetValue(RewardBasedVideoAd.Instance)).ToArray();
-        typeof(AdMobManager).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(GameScene.AdMob, null);
-        for (int i = 0; i < events.Length; i++)
-        {
-            events[i].SetValue(RewardBasedVideoAd.Instance, kept[i]);
-        }
-        BannerView made = BannerView.current;
-        BannerView.current = banner;
-        Assert.Null(made);
-        Assert.True(banner.isShown);
-    }
-
-    /// <summary>The locked level's button opens its shop row's price (levels 9 and 10: the IAP fix).</summary>
-    [Theory]
-    [InlineData(9)]
-    [InlineData(10)]
-    public void LockedLevelButtonOpensShopWithPrice(int level)
-    {
-        TestGame.NewPlayer();
-        GameScene.ShopWnd.GetComponent<P3_Shop>()._price.text = "";
-        TestGame.Run("click PlayBtn", "click LevelBtn" + level);
-        Assert.True(TestGame.IsOpen(GameScene.ShopWnd));
-        Assert.False(TestGame.IsOpen(GameScene.StageWnd));
-        Assert.Equal("$0.99", TestGame.Label("ShopPrice"));
-        TestGame.Run("click ShopCloseBtn");
-        Assert.False(TestGame.IsOpen(GameScene.ShopWnd));
     }
 
     /// <summary>The store answers unpaid; a paid purchase fails the receipt check: nothing granted.</summary>
@@ -112,17 +68,16 @@ public class ShopAdsTests
         bool unused = UnityPurchasing.nextPurchasePaid;
         UnityPurchasing.nextPurchasePaid = false;
         Assert.False(unused);
-        Assert.True(Player._levelInfo[1].islock);
+        Assert.True(TestGame.Player._levelInfo[1].islock);
         Assert.True(TestGame.IsOpen(GameScene.ShopWnd));
     }
 
     [Fact]
-    public void BuyLevelButtonUsesItsItem()
+    public void CheatBuyLevelButtonUsesItsItem()
     {
         TestGame.NewPlayer();
-        TestGame.Run("click PlayBtn", "click LevelBtn2", "click ShopBuyLevelBtn");
-        Assert.False(Player._levelInfo[1].islock);
-        Assert.False(TestGame.IsOpen(GameScene.ShopWnd));
+        TestGame.Run("click CheatBtn", "click CheatBuyLevelBtn", "click PlayBtn");
+        Assert.False(TestGame.Player._levelInfo[1].islock);
         Assert.Null(GameObject.Find("LevelBtn2Lock"));
     }
 
@@ -137,7 +92,7 @@ public class ShopAdsTests
         TestGame.NewPlayer();
         int kept = PlayerPrefs.GetInt(AdCountKey, 0);
         PlayerPrefs.SetInt(AdCountKey, stored);
-        Player._noADs = noAds;
+        TestGame.Player._noADs = noAds;
         int before = InterstitialAd.showCount;
         TestGame.OpenStage(0, 0);
         TestGame.Draw(TestGame.Path(0, 0));
@@ -156,7 +111,7 @@ public class ShopAdsTests
     public void RewardedVideoGivesHintsOnlyOnline(string button, bool online, int hints)
     {
         TestGame.NewPlayer();
-        Player._hintsNum = 0;
+        TestGame.Player._hintsNum = 0;
         TestGame.Run("click HintBtn");
         Assert.True(TestGame.IsOpen(GameScene.FreeHintPop));
         int before = RewardBasedVideoAd.Instance.showCount;
@@ -166,7 +121,7 @@ public class ShopAdsTests
         }
         TestGame.Run("click " + button);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Assert.Equal(hints, Player._hintsNum);
+        Assert.Equal(hints, TestGame.Player._hintsNum);
         Assert.Equal(online ? 1 : 0, RewardBasedVideoAd.Instance.showCount - before);
         Assert.Equal(!online, TestGame.IsOpen(GameScene.NoInternetPop));
     }

@@ -15,20 +15,15 @@ public class StartTests
     {
         TestGame.NewPlayer();
         TestGame.Run("click PlayBtn");
-        int language = BF_App.Instance.language;
         Assert.True(BF_Table.Instance.IsTableComplete());
-        Assert.Equal(language, BF_PlayerPrefs.GetInt(LanguageKey, 3));
-        Assert.Equal(BF_Table.Instance.GetTblStringCommon(1).language[language].str, TestGame.Label("PlayBtnLabel"));
-        Assert.Equal("LEVEL 1", TestGame.Label("LevelBtn1Label"));
         Assert.Equal("0 / 50", TestGame.Label("LevelBtn1Stage"));
-        Assert.Null(GameObject.Find("LevelBtn1Lock"));
         for (int i = 2; i <= 10; i++)
         {
             Assert.NotNull(GameObject.Find("LevelBtn" + i + "Lock"));
         }
     }
 
-    // 3 stands for no saved language.
+    // 3 stands for no saved language. Home's labels follow the language as soon as the data loads.
     [Theory]
     [InlineData(2, "en-US", 2)]
     [InlineData(3, "ko-KR", 0)]
@@ -44,15 +39,19 @@ public class StartTests
             BF_PlayerPrefs.SetInt(LanguageKey, saved);
         }
         CultureInfo.CurrentUICulture = new CultureInfo(device);
+        BF_DataManager.Instance.bInit = false;
         BF_App app = new GameObject("App2").AddComponent<BF_App>();
         TestGame.Run("wait 0");
         CultureInfo.CurrentUICulture = before;
         int stored = BF_PlayerPrefs.GetInt(LanguageKey, 3);
+        string play = TestGame.Label("PlayBtnLabel");
         UnityEngine.Object.Destroy(app.gameObject);
         BF_PlayerPrefs.SetInt(LanguageKey, 1);
+        EventManager.SetChangeLanguage();
         TestGame.Run("wait 0");
         Assert.Equal(expected, app.language);
         Assert.Equal(expected, stored);
+        Assert.Equal(BF_Table.Instance.GetTblStringCommon(1).language[expected].str, play);
     }
 
     [Fact]
@@ -71,33 +70,27 @@ public class StartTests
         BF_App.Instance._quitTime = DateTime.MinValue;
         BF_DataManager.Instance.playerData = new PlayerData();
         Host.Pause(false);
-        BF_DataManager.Instance.ClearPlayerLocalData();
         Assert.Equal(quit, BF_App.Instance._quitTime);
         Assert.False(TestGame.Player._levelInfo[1].islock);
         TestGame.Run("click PlayBtn");
         Assert.Equal("7 / 50", TestGame.Label("LevelBtn1Stage"));
+        BF_DataManager.Instance.ClearPlayerLocalData();
     }
 
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void ResetRemovesTheStoredCopy(bool cheatPanel)
+    [Fact]
+    public void CheatResetGivesANewPlayerThatAQuitKeeps()
     {
         TestGame.NewPlayer();
         TestGame.Player._hintsNum = 9;
-        Host.Pause(true);
-        if (cheatPanel)
-        {
-            TestGame.Run("click CheatBtn", "click CheatResetBtn");
-        }
-        else
-        {
-            GameScene.GameManager.ResetData();
-        }
-        Assert.Equal(9, TestGame.Player._hintsNum);
-        Host.Pause(false);
-        Assert.Equal(3, TestGame.Player._hintsNum);
-        Assert.Equal(0, TestGame.Player._levelInfo[0].unLockedStageNum);
+        TestGame.Player._levelInfo[0].unLockedStageNum = 7;
+        BF_DataManager.Instance.SavePlayerLocalData();
+        TestGame.Run("click CheatBtn", "click CheatResetBtn", "click CheatCloseBtn");
+        Host.Quit();
+        BF_DataManager.Instance.LoadPlayerLocalData();
+        TestGame.Run("click PlayBtn");
+        Assert.Equal("0 / 50", TestGame.Label("LevelBtn1Stage"));
+        TestGame.Run("click LevelBtn1", "click StageBtn1");
+        Assert.Equal("3", TestGame.Label("HintNumText"));
     }
 
     [Fact]

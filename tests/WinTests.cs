@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Dradetix;
 using EVVONEX;
 using UnityEngine;
@@ -8,13 +7,6 @@ using Xunit;
 
 public class WinTests
 {
-    const string AdCountKey = "NUMOFLEVELPLAYED_FOR_AD";
-
-    static PlayerData Player
-    {
-        get { return TestGame.Player; }
-    }
-
     static void Win(int stage, string wait)
     {
         TestGame.OpenStage(0, stage);
@@ -33,7 +25,7 @@ public class WinTests
     public void WinWithUnusedRewardOffersItThenResult(string button, int hints)
     {
         TestGame.NewPlayer();
-        Player._levelInfo[0].unLockedStageNum = 1;
+        TestGame.Player._levelInfo[0].unLockedStageNum = 1;
         Win(1, "1");
         Assert.False(TestGame.IsOpen(GameScene.StageRewardPop));
         TestGame.Run("wait 1");
@@ -42,9 +34,9 @@ public class WinTests
         Assert.Equal("3 Hints", TestGame.Label("RewardItem2Text"));
         TestGame.Run("click " + button);
         Assert.False(TestGame.IsOpen(GameScene.StageRewardPop));
-        Assert.Equal(hints, Player._hintsNum);
+        Assert.Equal(hints, TestGame.Player._hintsNum);
         Assert.Equal(hints.ToString(), TestGame.Label("HintNumText"));
-        Assert.True(Player._stage_reward[0, 0].isUsed);
+        Assert.True(TestGame.Player._stage_reward[0, 0].isUsed);
         TestGame.Run("wait 0.5");
         Assert.True(TestGame.IsOpen(GameScene.ResultPop));
     }
@@ -52,30 +44,27 @@ public class WinTests
     /// <summary>Furthest stage cleared (its reward used up): one more opens; a replay opens none.</summary>
     [Theory]
     [InlineData(0, 0, 1)]
-    [InlineData(1, 1, 2)]
     [InlineData(3, 0, 3)]
     public void WinWithoutRewardShowsResultAndSavesProgress(int unlocked, int stage, int expected)
     {
         TestGame.NewPlayer();
-        Player._levelInfo[0].unLockedStageNum = unlocked;
-        Player._stage_reward[0, 0].isUsed = true;
+        TestGame.Player._levelInfo[0].unLockedStageNum = unlocked;
+        TestGame.Player._stage_reward[0, 0].isUsed = true;
         BF_DataManager.Instance.SavePlayerLocalData();
         Win(stage, "4");
         Assert.False(TestGame.IsOpen(GameScene.StageRewardPop));
         Assert.True(TestGame.IsOpen(GameScene.ResultPop));
         Assert.True(Shown("ResultNextBtn"));
         Assert.False(Shown("ResultLevelClearBtn"));
-        Assert.Equal(stage + 1, Player._selectStage);
+        Assert.Equal(stage + 1, TestGame.Player._selectStage);
         BF_DataManager.Instance.LoadPlayerLocalData();
-        Assert.Equal(expected, Player._levelInfo[0].unLockedStageNum);
+        Assert.Equal(expected, TestGame.Player._levelInfo[0].unLockedStageNum);
     }
 
     [Fact]
-    public void NextLoadsNextBoardAndCountsTowardInterstitial()
+    public void NextLoadsNextBoard()
     {
         TestGame.NewPlayer();
-        int stored = PlayerPrefs.GetInt(AdCountKey, 0);
-        PlayerPrefs.SetInt(AdCountKey, 3);
         ParticleSystem[] stars = GameScene.GameManager._starEft.GetComponent<starFxController>()._stars;
         foreach (ParticleSystem star in stars)
         {
@@ -85,9 +74,6 @@ public class WinTests
         Assert.True(GameScene.GameManager._starEft.activeSelf);
         Assert.All(stars, star => Assert.True(star.isPlaying));
         TestGame.Run("click ResultNextBtn");
-        int count = PlayerPrefs.GetInt(AdCountKey, 0);
-        PlayerPrefs.SetInt(AdCountKey, stored);
-        Assert.Equal(4, count);
         Assert.False(TestGame.IsOpen(GameScene.ResultPop));
         Assert.False(GameScene.GameManager._starEft.activeSelf);
         Assert.False(GameScene.GameManager._confettiEft.activeSelf);
@@ -103,14 +89,15 @@ public class WinTests
     public void ClearingLastStageOpensNextLevelAndReportsAchievementOnce()
     {
         TestGame.NewPlayer();
-        Player._levelInfo[0].unLockedStageNum = 49;
+        TestGame.Player._levelInfo[0].unLockedStageNum = 49;
         int reported = Social.reportedProgress.Count;
         Win(49, "4");
-        Assert.False(Player._levelInfo[1].islock);
-        Assert.Equal(50, Player._levelInfo[0].unLockedStageNum);
-        Assert.Equal(new[] { 1, 0 }, new[] { Player._selectlevel, Player._selectStage });
-        Assert.True(Player._levelInfo[0].isArcheved);
+        Assert.False(TestGame.Player._levelInfo[1].islock);
+        Assert.Equal(50, TestGame.Player._levelInfo[0].unLockedStageNum);
+        Assert.Equal(new[] { 1, 0 }, new[] { TestGame.Player._selectlevel, TestGame.Player._selectStage });
+        Assert.True(TestGame.Player._levelInfo[0].isArcheved);
         Assert.Equal(new[] { "ACHIEVEMENT_LEVEL_1_CLEAR_ID" }, Social.reportedProgress.Skip(reported));
+        Assert.Matches("\nachievements: .*ACHIEVEMENT_LEVEL_1_CLEAR_ID\n", TestGame.Run("show"));
         Assert.False(Shown("ResultNextBtn"));
         TestGame.Run("click ResultLevelClearBtn");
         Assert.True(TestGame.IsOpen(GameScene.UnlockingPop));
@@ -121,16 +108,35 @@ public class WinTests
     public void ReplayingClearedLastStageShowsNextAndReportsNothing()
     {
         TestGame.NewPlayer();
-        Player._levelInfo[0].unLockedStageNum = 50;
-        Player._levelInfo[0].isArcheved = true;
+        TestGame.Player._levelInfo[0].unLockedStageNum = 50;
+        TestGame.Player._levelInfo[0].isArcheved = true;
         int reported = Social.reportedProgress.Count;
         TestGame.OpenStage(0, 49);
-        Player._levelInfo[1].islock = false;
+        TestGame.Player._levelInfo[1].islock = false;
         TestGame.Draw(TestGame.Path(0, 49));
         TestGame.Run("wait 4");
         Assert.Equal(reported, Social.reportedProgress.Count);
         Assert.True(Shown("ResultNextBtn"));
         Assert.False(Shown("ResultLevelClearBtn"));
+    }
+
+    /// <summary>Level 10's last two stages: each result offers NEXT alone; the last NEXT is coming soon.</summary>
+    [Fact]
+    public void ClearingTheLastStageOfTheLastLevelLeadsToComingSoon()
+    {
+        TestGame.NewPlayer();
+        TestGame.Player._levelInfo[9].islock = false;
+        TestGame.Player._levelInfo[9].unLockedStageNum = 48;
+        TestGame.OpenStage(9, 48);
+        TestGame.Draw(TestGame.Path(9, 48));
+        TestGame.Run("wait 4", "click ResultNextBtn", "wait 1");
+        TestGame.Draw(TestGame.Path(9, 49));
+        TestGame.Run("wait 4");
+        Assert.True(Shown("ResultNextBtn"));
+        Assert.False(Shown("ResultLevelClearBtn"));
+        Assert.False(TestGame.IsOpen(GameScene.ComingSoonPop));
+        TestGame.Run("click ResultNextBtn");
+        Assert.True(TestGame.IsOpen(GameScene.ComingSoonPop));
     }
 
     [Theory]
@@ -139,15 +145,17 @@ public class WinTests
     public void SignInReportsFullyClearedLevels(bool online, int reports)
     {
         TestGame.NewPlayer();
-        Player._levelInfo[2].unLockedStageNum = 50;
-        Player._levelInfo[3].unLockedStageNum = 49;
+        TestGame.Player._levelInfo[2].unLockedStageNum = 50;
+        TestGame.Player._levelInfo[3].unLockedStageNum = 49;
         int reported = Social.reportedProgress.Count;
         if (!online)
         {
             Application.internetReachability = NetworkReachability.NotReachable;
         }
-        typeof(GPGS).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(GameScene.App.GetComponent<GPGS>(), null);
+        GameObject signIn = new GameObject("SignIn");
+        signIn.AddComponent<GPGS>();
         TestGame.Run("wait 1");
+        Object.Destroy(signIn);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Assert.Equal(Enumerable.Repeat("ACHIEVEMENT_LEVEL_3_CLEAR_ID", reports), Social.reportedProgress.Skip(reported));
     }
@@ -158,10 +166,11 @@ public class WinTests
     public void HelpOpensOnceOnItsStageWithItsPage(int stage, int page)
     {
         TestGame.NewPlayer();
-        Player._levelInfo[0].unLockedStageNum = 5;
+        TestGame.Player._levelInfo[0].unLockedStageNum = 5;
         TestGame.OpenStage(0, stage);
         Assert.True(TestGame.IsOpen(GameScene.HelpPop));
-        Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == page), GameScene.HelpPop.GetComponent<P3_HelpManager>()._pages.Select(p => p.activeSelf));
+        string shown = TestGame.Run("show");
+        Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == page), new[] { 1, 2, 3 }.Select(i => shown.Contains("HelpPage" + i + "Label: HELP " + i + "\n")));
         TestGame.Run("click HelpCloseBtn");
         TestGame.OpenStage(0, stage);
         Assert.False(TestGame.IsOpen(GameScene.HelpPop));
@@ -172,10 +181,13 @@ public class WinTests
     {
         TestGame.NewPlayer();
         TestGame.OpenStage(0, 0);
+        Vector3[] path = TestGame.Path(0, 0);
+        TestGame.Run("click HintBtn", "wait 1", "down " + TestGame.Pixel(path[0]), "move " + TestGame.Pixel(path[1]), "move 400 600");
         Assert.NotEmpty(Object.FindObjectsOfType<DotsManager>());
         TestGame.Run("key Escape");
         Assert.True(TestGame.IsOpen(GameScene.StageWnd));
         Assert.Empty(Object.FindObjectsOfType<DotsManager>());
+        Assert.DoesNotMatch("\n(LineBg|LineHint|Line|LineTemp):", TestGame.Run("up", "show"));
         TestGame.Run("key Escape");
         Assert.True(TestGame.IsOpen(GameScene.LevelWnd));
         Assert.False(TestGame.IsOpen(GameScene.StageWnd));

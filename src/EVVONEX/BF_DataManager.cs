@@ -63,8 +63,9 @@ namespace EVVONEX
 
 		public void ClearPlayerLocalData()
 		{
-			// Removes only the stored copy; playerData in memory is kept until the next load.
+			// Removes the stored copy, then loads again so playerData in memory is a new player's.
 			BF_PlayerPrefs.DeleteKey(KEY_PLAYER_LOCAL_DATA);
+			LoadPlayerLocalData();
 		}
 		#endregion
 	}

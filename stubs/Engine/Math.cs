@@ -170,9 +170,10 @@ namespace UnityEngine
     {
         private static uint _x, _y, _z, _w;
 
+        // Each launch draws anew, as Unity seeds each launch; tests set their own seed.
         static Random()
         {
-            InitState(0);
+            InitState((int)DateTime.Now.Ticks);
         }
 
         public static void InitState(int seed)
