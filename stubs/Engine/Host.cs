@@ -66,7 +66,6 @@ namespace UnityEngine
             FrameCount++;
             Now += FrameTime;
             Time.deltaTime = FrameTime;
-            Time.time = (float)Now;
             Input.Latch();
 
             CheckTriggers();
@@ -485,7 +484,7 @@ namespace UnityEngine
             }
         }
 
-        private static void Collect(GameObject go, List<GameObject> list)
+        internal static void Collect(GameObject go, List<GameObject> list)
         {
             list.Add(go);
             foreach (Transform child in go.transform._children)

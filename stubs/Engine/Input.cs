@@ -6,27 +6,11 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48,
         Alpha1 = 49,
-        Alpha2 = 50,
-        Alpha3 = 51,
-        Alpha4 = 52,
-        Alpha5 = 53,
-        Alpha6 = 54,
-        Alpha7 = 55,
-        Alpha8 = 56,
-        Alpha9 = 57,
         F1 = 282,
         F2 = 283,
         F3 = 284,
-        F4 = 285,
-        F5 = 286,
-        Menu = 319,
     }
 
     public static class Input
@@ -90,8 +74,5 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; } = 1f / 60f;
-
-        /// Game time at the start of this frame, in seconds.
-        public static float time { get; internal set; }
     }
 }

@@ -64,21 +64,6 @@ namespace UnityEngine
             return name + " (" + GetType().Name + ")";
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, true);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return (T)Cloner.Clone(original, parent, worldPositionStays);
@@ -115,10 +100,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, typeof(Transform))
         {
@@ -375,12 +356,6 @@ namespace UnityEngine
         internal Vector3 _localPosition;
         internal Quaternion _rotation = Quaternion.identity;
 
-        public Vector3 localPosition
-        {
-            get { return _localPosition; }
-            set { _localPosition = value; }
-        }
-
         public Vector3 position
         {
             get { return _parent is null ? _localPosition : _parent.position + _localPosition; }
@@ -393,12 +368,6 @@ namespace UnityEngine
             set { _rotation = value; }
         }
 
-        public Transform parent
-        {
-            get { return _parent; }
-            set { SetParent(value); }
-        }
-
         public int childCount
         {
             get { return _children.Count; }
@@ -407,21 +376,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return _children[index];
-        }
-
-        /// A direct child by name ("a/b" goes down the path).
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                t = t._children.Find(c => c.name == part);
-                if (t is null)
-                {
-                    return null;
-                }
-            }
-            return t;
         }
 
         public void Translate(Vector3 translation)
@@ -492,7 +446,7 @@ namespace UnityEngine
 
             GameObject root = original as GameObject ?? ((Component)original)._gameObject;
             List<GameObject> originals = new List<GameObject>();
-            Collect(root, originals);
+            Host.Collect(root, originals);
             foreach (GameObject go in originals)
             {
                 GameObject clone = new GameObject(go.name, go.transform.GetType());
@@ -539,15 +493,6 @@ namespace UnityEngine
             }
             Host.Refresh(rootClone);
             return (Object)cloner._map[original];
-        }
-
-        private static void Collect(GameObject go, List<GameObject> list)
-        {
-            list.Add(go);
-            foreach (Transform child in go.transform._children)
-            {
-                Collect(child._gameObject, list);
-            }
         }
 
         private void CopyFields(object from, object to)

@@ -56,13 +56,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public static class Physics
@@ -89,7 +83,6 @@ namespace UnityEngine
                 }
                 hit = true;
                 hitInfo.collider = c;
-                hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, centre.z);
                 hitInfo.distance = distance;
             }
             if (hit && hitInfo.distance < 0f)
@@ -102,22 +95,10 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
-
         public static int NameToLayer(string layerName)
         {
             switch (layerName)
             {
-                case "Default": return 0;
-                case "TransparentFX": return 1;
-                case "Ignore Raycast": return 2;
-                case "Water": return 4;
-                case "UI": return 5;
                 case "Dot": return 8;
                 default: return -1;
             }

@@ -14,38 +14,22 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
     }
 
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork,
     }
 
     public enum SystemLanguage
     {
-        Chinese = 6,
         English = 10,
-        French = 14,
-        German = 15,
-        Italian = 21,
-        Japanese = 22,
         Korean = 23,
-        Portuguese = 28,
-        Russian = 30,
         Spanish = 34,
-        Thai = 36,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42,
     }
 
     public static class Application
@@ -64,7 +48,7 @@ namespace UnityEngine
             set { _persistentDataPath = value; }
         }
 
-        public static string version { get; set; } = "1.0.0";
+        public static string version { get; } = "1.0.0";
         public static string identifier { get { return "com.example.dots"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
@@ -79,14 +63,6 @@ namespace UnityEngine
                 {
                     case "ko": return SystemLanguage.Korean;
                     case "es": return SystemLanguage.Spanish;
-                    case "ja": return SystemLanguage.Japanese;
-                    case "zh": return culture.Name.Contains("Hant") || culture.Name.EndsWith("TW") || culture.Name.EndsWith("HK") ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
-                    case "fr": return SystemLanguage.French;
-                    case "de": return SystemLanguage.German;
-                    case "it": return SystemLanguage.Italian;
-                    case "pt": return SystemLanguage.Portuguese;
-                    case "ru": return SystemLanguage.Russian;
-                    case "th": return SystemLanguage.Thai;
                     default: return SystemLanguage.English;
                 }
             }
@@ -272,10 +248,6 @@ namespace UnityEngine
     public enum TouchScreenKeyboardType
     {
         Default = 0,
-        ASCIICapable = 1,
-        NumbersAndPunctuation = 2,
-        URL = 3,
-        NumberPad = 4,
     }
 
     public class TouchScreenKeyboard
@@ -305,11 +277,8 @@ namespace UnityEngine
 
         class LocalUser : ILocalUser
         {
-            public bool authenticated { get; private set; }
-
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
                 callback?.Invoke(true);
             }
         }
@@ -320,7 +289,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 }

@@ -56,11 +56,6 @@ namespace UnityEngine.Events
             _calls += call;
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _calls = (UnityAction<T0>)Delegate.RemoveAll(_calls, call);
-        }
-
         public void Invoke(T0 arg0)
         {
             if (_calls == null)
@@ -104,7 +99,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite { get; set; }
     }
 
     public class Selectable : Behaviour

@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): a requested ad loads at once,
 // showing a loaded ad raises its events and unloads it. Nothing is displayed.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -21,25 +20,18 @@ namespace GoogleMobileAds.Api
     public enum AdPosition
     {
         Top,
-        Bottom,
     }
 
     public class AdRequest
     {
-        public Dictionary<string, string> Extras { get; private set; }
-
         AdRequest(Builder builder)
         {
-            Extras = new Dictionary<string, string>(builder._extras);
         }
 
         public class Builder
         {
-            internal Dictionary<string, string> _extras = new Dictionary<string, string>();
-
             public Builder AddExtra(string key, string value)
             {
-                _extras[key] = value;
                 return this;
             }
 
@@ -58,7 +50,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class CustomNativeEventArgs : EventArgs
@@ -106,11 +97,6 @@ namespace GoogleMobileAds.Api
         {
             isShown = false;
         }
-
-        public void Destroy()
-        {
-            isShown = false;
-        }
     }
 
     public class InterstitialAd
@@ -121,11 +107,7 @@ namespace GoogleMobileAds.Api
         bool _loaded;
         bool _destroyed;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public InterstitialAd(string adUnitId)
         {
@@ -138,7 +120,6 @@ namespace GoogleMobileAds.Api
                 return;
             }
             _loaded = true;
-            AdEvents.Raise(OnAdLoaded, this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
@@ -154,7 +135,6 @@ namespace GoogleMobileAds.Api
             }
             _loaded = false;
             showCount++;
-            AdEvents.Raise(OnAdOpening, this, EventArgs.Empty);
             AdEvents.Raise(OnAdClosed, this, EventArgs.Empty);
         }
 

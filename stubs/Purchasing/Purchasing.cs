@@ -11,32 +11,20 @@ namespace UnityEngine.Purchasing
     {
         Consumable,
         NonConsumable,
-        Subscription,
     }
 
     public enum PurchaseProcessingResult
     {
         Complete,
-        Pending,
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
-        Unknown,
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown,
     }
 
     public class AppleAppStore
@@ -87,12 +75,10 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; private set; }
-        public ProductType type { get; private set; }
 
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
@@ -128,8 +114,6 @@ namespace UnityEngine.Purchasing
         {
             _products = products.ToArray();
         }
-
-        public Product[] all { get { return _products; } }
 
         public Product WithID(string id)
         {
