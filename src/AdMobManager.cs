@@ -190,6 +190,7 @@ public class AdMobManager : MonoBehaviour {
         else
         {
             // Request Interstitial Ad
+            interstitialAd.Destroy ();
             RequestInterstitialAd ();
         }
     }

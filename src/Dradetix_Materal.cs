@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Material lookup by asset name. The dictionary is static, so a second instance, or two pool
-/// entries with the same name, throws on Add.
+/// Material lookup by asset name. The dictionary is static, so a second instance, or a later pool
+/// entry with the same name, replaces the entry of that name.
 /// </summary>
 public class Dradetix_Materal : MonoBehaviour {
 
@@ -14,7 +14,7 @@ public class Dradetix_Materal : MonoBehaviour {
     {
         for (int i = 0, size = materalePool.Count; i < size; ++i)
         {
-            materals.Add(materalePool[i].name, materalePool[i]);
+            materals[materalePool[i].name] = materalePool[i];
         }
     }
 

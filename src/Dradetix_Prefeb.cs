@@ -14,7 +14,7 @@ public class Dradetix_Prefeb : MonoBehaviour {
     {
         for (int i = 0, size = prefebPool.Count; i < size; ++i)
         {
-            prefebs.Add(prefebPool[i].name, prefebPool[i]);
+            prefebs[prefebPool[i].name] = prefebPool[i];
         }
     }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Sprite lookup by name. Names must be unique across every instance, because the dictionary is
-/// static.
+/// Sprite lookup by name. The dictionary is static, so a second instance replaces the entries
+/// of the names it holds.
 /// </summary>
 public class Dradetix_Resource : MonoBehaviour {
 
@@ -14,7 +14,7 @@ public class Dradetix_Resource : MonoBehaviour {
     {
         for (int i = 0, size = spritePool.Count; i < size; ++i)
         {
-            sprites.Add(spritePool[i].name, spritePool[i]);
+            sprites[spritePool[i].name] = spritePool[i];
         }
     }
 

@@ -75,8 +75,8 @@ public class ItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds cumulative ranges from the prob weights. For example, probs 10, 20, 30 give 0..10,
-    /// 11..30, 31..60, with probSum 60.
+    /// Builds cumulative ranges from the prob weights. For example, probs 10, 20, 30 give 0..9,
+    /// 10..29, 30..59, with probSum 60.
     /// </summary>
     static void OpenRandomBox(int itemID, int dropnum)
     {
@@ -92,7 +92,7 @@ public class ItemManager : MonoBehaviour
             if (i == 0)
             {
                 probTables[i].probMin = 0;
-                probTables[i].probMax = randomItem[i].prob;
+                probTables[i].probMax = randomItem[i].prob - 1;
             }
             else
             {
@@ -109,7 +109,7 @@ public class ItemManager : MonoBehaviour
             int rnd = UnityEngine.Random.Range(0, probSum);
             for (int j = 0; j < maxlength; j++)
             {
-                // Each range ends on the running total, so a draw only grants when rnd lands
+                // Each range ends one below the running total, so a draw only grants when rnd lands
                 // inside some band; the inner loop does not break.
                 if (rnd >= probTables[j].probMin && rnd <= probTables[j].probMax)
                 {
@@ -139,7 +139,7 @@ public class ItemManager : MonoBehaviour
             if (i == 0)
             {
                 probTables[i].probMin = 0;
-                probTables[i].probMax = randomItem[i].prob;
+                probTables[i].probMax = randomItem[i].prob - 1;
             }
             else
             {

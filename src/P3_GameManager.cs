@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 using EVVONEX;
 
@@ -86,6 +87,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     public Dropdown _snapValueChage;
 
     private bool _isOnHint;
+    private Coroutine _hintCoroutine;
 
     /// <summary>
     /// Sets the static instance and hooks touch input here rather than in Start, so both are ready
@@ -213,7 +215,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
             // Each hint reveals three more points of the solution path, counted from the start:
             // the second hint draws points 1 to 6.
-            StartCoroutine(ShowHitNum(_hintUsed * 3, 0.2f));
+            _hintCoroutine = StartCoroutine(ShowHitNum(_hintUsed * 3, 0.2f));
             RefreshText();
             BF_DataManager.Instance.playerData._hintsNum--;
             EventManager.SetChangedHint();
@@ -407,9 +409,9 @@ public class P3_GameManager : Singleton<P3_GameManager>
         for (int i = 0; i < c; i++)
         {
             Vector3 tempP = _line.GetComponent<LineRenderer>().GetPosition(i);
-            t.Write(tempP.x);
+            t.Write(tempP.x.ToString(CultureInfo.InvariantCulture));
             t.Write(",");
-            t.Write(tempP.y);
+            t.Write(tempP.y.ToString(CultureInfo.InvariantCulture));
             t.Write(",");
 
         }
@@ -426,9 +428,9 @@ public class P3_GameManager : Singleton<P3_GameManager>
         for (int i = 0; i < c; i++)
         {
             Vector3 tempP = _lineBg.GetComponent<LineRenderer>().GetPosition(i);
-            t.Write(tempP.x);
+            t.Write(tempP.x.ToString(CultureInfo.InvariantCulture));
             t.Write(",");
-            t.Write(tempP.y);
+            t.Write(tempP.y.ToString(CultureInfo.InvariantCulture));
             t.Write(",");
         }
         t.Close();
@@ -484,8 +486,13 @@ public class P3_GameManager : Singleton<P3_GameManager>
             _lineHint.GetComponent<LineRenderer>().numCornerVertices = 10;
             _lineBg.GetComponent<LineRenderer>().numCornerVertices = 10;
         }
-        // All drawn lines are cleared so that a reload, a hint or the next stage starts with an
-        // empty path.
+        // A hint still being drawn stops, and all drawn lines are cleared, so that a reload, a hint
+        // or the next stage starts with an empty path.
+        if (_hintCoroutine != null)
+        {
+            StopCoroutine(_hintCoroutine);
+        }
+        _isOnHint = false;
         _lineHint.SetVertexCount(0);
         _line.gameObject.GetComponent<LineRenderer>().SetVertexCount(0);
         _lineTemp.SetVertexCount(0);
@@ -809,7 +816,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
                 Vector3 _vecCenter = Vector3.Lerp(
                     new Vector3(_pointStart.Data.x, _pointStart.Data.y, 0.5F),
-                    new Vector3(_pointEnd.Data.x, _pointEnd.Data.y, _pointEnd.Data.x), 0.5F);
+                    new Vector3(_pointEnd.Data.x, _pointEnd.Data.y, 0.5F), 0.5F);
 
                 _Twoway.gameObject.GetComponent<TwoWayManager>().DrawLine(new Vector3(_pointStart.Data.x, _pointStart.Data.y, -0.8f)
                     , new Vector3(_pointEnd.Data.x, _pointEnd.Data.y, -0.8f));

@@ -12,11 +12,13 @@ public class Score
 
     public void Add(int score)
     {
-        Assert(score);
+        // An amount outside _min to _max is not added, and the total never exceeds 999999.
+        if (Assert(score) == false)
+        {
+            return;
+        }
         _score += score;
 
-        // Only the upper bound is enforced, so the total never exceeds 999999, but negative
-        // amounts can take it below zero.
         Clamp();
     }
 
@@ -32,7 +34,7 @@ public class Score
 
     bool Assert(int score)
     {
-        if (_max <= score && score <= _max)
+        if (_min <= score && score <= _max)
         { return true; }
 
         return false;

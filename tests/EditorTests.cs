@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -16,6 +17,7 @@ public class EditorTests
     {
         TestGame.NewPlayer();
         TestGame.OpenStage(0, 0);
+        CultureInfo culture = CultureInfo.CurrentCulture;
         try
         {
             TestGame.Run("click EditToggle");
@@ -26,6 +28,11 @@ public class EditorTests
             Assert.Equal(1.25f, dot.transform.position.x, 3);
             Assert.Equal(0.75f, dot.transform.position.y, 3);
             Assert.Equal(0.75f, Gm._lineBg.GetComponent<LineRenderer>().GetPosition(2).y, 3);
+            // A locale that writes 1,25 still exports 1.25.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            TestGame.Run("click ExportModifyBtn");
+            CultureInfo.CurrentCulture = culture;
+            Assert.Equal("1,1,1,4,-2,-2,2,-2,1.25,0.75,-2,-2,", File.ReadAllText("export.txt"));
             TestGame.Run("click SnapToggle", "pick SnapDropdown 1");
             Drag(new Vector3(1.25f, 0.75f), new Vector3(0.75f, 1.25f));
             Assert.Equal(new Vector2(1, 1), (Vector2)dot.transform.position);
@@ -34,6 +41,7 @@ public class EditorTests
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
             Restore();
         }
         Assert.False(Gm._isEditMode);

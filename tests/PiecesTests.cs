@@ -15,7 +15,10 @@ public class PiecesTests
         score.Add(1000);
         score.Add(500);
         Assert.Equal(1500, total.GetValue(score));
-        score.Add(999999);
+        for (int i = 0; i < 999; i++)
+        {
+            score.Add(1000);
+        }
         Assert.Equal(999999, total.GetValue(score));
         score.Clear();
         Assert.Equal(0, total.GetValue(score));

@@ -105,4 +105,26 @@ public class StartTests
         Assert.Equal("c", table.GetTblGPGS(3).gpgsID);
         Assert.False(table.GetTblGPGS(5).hasValue);
     }
+
+    // A device whose locale writes 0,5 still reads the table's 0.5.
+    [Fact]
+    public void DotsTableReadsPointsWhateverTheLocale()
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "TableData", "t1_dots.txt");
+        string row = "1\tLine\t1\t2\t0.5\t-1.5\t2\t0" + string.Concat(System.Linq.Enumerable.Repeat("\t0", 108));
+        File.WriteAllText(file, "groupID\nint\n" + row + "\n");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        BF_Table table = new BF_Table();
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            table.InitTblDots("TableData/t1_dots.txt");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            File.Delete(file);
+        }
+        Assert.Equal(new[] { new Vector3(0.5f, -1.5f, 0.5f), new Vector3(2, 0, 0.5f) }, table.GetTblDots(1).DotPositions);
+    }
 }

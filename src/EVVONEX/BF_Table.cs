@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace EVVONEX
@@ -350,8 +351,8 @@ namespace EVVONEX
                     for (int j = 0; j < nDotCount; ++j)
                     {
                         tbl.DotPositions[j] = new Vector3();
-                        tbl.DotPositions[j].x = float.Parse(szSplit[n++]);
-                        tbl.DotPositions[j].y = float.Parse(szSplit[n++]);
+                        tbl.DotPositions[j].x = float.Parse(szSplit[n++], CultureInfo.InvariantCulture);
+                        tbl.DotPositions[j].y = float.Parse(szSplit[n++], CultureInfo.InvariantCulture);
 						// Every dot gets the same depth of 0.5, whatever the table says.
 						tbl.DotPositions[j].z = 0.5f;
 					}

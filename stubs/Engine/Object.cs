@@ -341,6 +341,11 @@ namespace UnityEngine
             return Host.StartCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine._done = true;
+        }
+
         /// Calls the method of this name (private too) after time seconds of game time.
         public void Invoke(string methodName, float time)
         {
