@@ -143,12 +143,12 @@ public static class GameScene
         CheckVersion._aos_URL = StoreUrl + Application.identifier;
         App.GetComponent<Settings>().androidPackageName = Application.identifier;
 
-        Dradetix_Prefeb prefebs = App.GetComponent<Dradetix_Prefeb>();
-        prefebs.prefebPool.Add(TwoWayPrefab());
+        Dradetix_Prefeb prefabs = App.GetComponent<Dradetix_Prefeb>();
+        prefabs.prefebPool.Add(TwoWayPrefab());
         for (int i = 1; i <= 4; i++)
         {
             App.GetComponent<Dradetix_Materal>().materalePool.Add(new Material { name = "Level" + i });
-            prefebs.prefebPool.Add(Asset(new GameObject(i.ToString())));
+            prefabs.prefebPool.Add(Asset(new GameObject(i.ToString())));
             App.GetComponent<Dradetix_Resource>().spritePool.Add(new Sprite { name = i.ToString() });
         }
     }

@@ -9,30 +9,30 @@ public class Dradetix_Materal : MonoBehaviour {
 
     public List<Material> materalePool = new List<Material>();
 
-    static private Dictionary<string, Material> materals = new Dictionary<string, Material>();
+    static private Dictionary<string, Material> materials = new Dictionary<string, Material>();
     void Awake()
     {
         for (int i = 0, size = materalePool.Count; i < size; ++i)
         {
-            materals[materalePool[i].name] = materalePool[i];
+            materials[materalePool[i].name] = materalePool[i];
         }
     }
 
-    static public Material GetMateral(string name)
+    static public Material GetMaterial(string name)
     {
         Material m = null;
-        materals.TryGetValue(name, out m);
+        materials.TryGetValue(name, out m);
         return m;
     }
 
-    static public Material GetRandomMateral()
+    static public Material GetRandomMaterial()
     {
         // Random.Range with int arguments excludes the upper bound, so this picks a name from
         // "Level1" to "Level4".
         int i = Random.Range(1, 5);
         string str = "Level" + i.ToString("N0");
         Material m = null;
-        materals.TryGetValue(str, out m);
+        materials.TryGetValue(str, out m);
         return m;
     }
 }

@@ -9,29 +9,29 @@ public class Dradetix_Prefeb : MonoBehaviour {
 
     public List<GameObject> prefebPool = new List<GameObject>();
 
-    static private Dictionary<string, GameObject> prefebs = new Dictionary<string, GameObject>();
+    static private Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
     void Awake()
     {
         for (int i = 0, size = prefebPool.Count; i < size; ++i)
         {
-            prefebs[prefebPool[i].name] = prefebPool[i];
+            prefabs[prefebPool[i].name] = prefebPool[i];
         }
     }
 
-    static public GameObject GetPrefeb(string name)
+    static public GameObject GetPrefab(string name)
     {
         GameObject m = null;
-        prefebs.TryGetValue(name, out m);
+        prefabs.TryGetValue(name, out m);
         return m;
     }
 
-    static public GameObject GetRandomSprite()
+    static public GameObject GetRandomPrefab()
     {
         // Looks up prefabs named "1" to "4"; returns null if none exists.
         int i = Random.Range(1, 5);
         string str = i.ToString("N0");
         GameObject m = null;
-        prefebs.TryGetValue(str, out m);
+        prefabs.TryGetValue(str, out m);
         return m;
     }
 }

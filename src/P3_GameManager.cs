@@ -511,7 +511,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     {
         int tempLevel = BF_DataManager.Instance.playerData._selectlevel;
         string tempLevelIndex = "Level" + (tempLevel + 1).ToString();
-        _bgGradient.GetComponent<MeshRenderer>().material = Dradetix_Materal.GetRandomMateral();
+        _bgGradient.GetComponent<MeshRenderer>().material = Dradetix_Materal.GetRandomMaterial();
     }
 
     /// <summary>
@@ -804,7 +804,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
                // The manager is activated before instancing so the new marks appear under an
                // active parent.
-               GameObject _temp = Dradetix_Prefeb.GetPrefeb("TwowayMark");
+               GameObject _temp = Dradetix_Prefeb.GetPrefab("TwowayMark");
                 _twoWayManager.gameObject.SetActive(true);
                 _Twoway = Instantiate(_temp, _twoWayManager.transform, true);
 

@@ -72,13 +72,13 @@ public class PiecesTests
     public void PoolsFindByNameAndPickOneOfFourAtRandom()
     {
         TestGame.Ensure();
-        Assert.Equal("Level2", Dradetix_Materal.GetMateral("Level2").name);
-        Assert.Equal("3", Dradetix_Prefeb.GetPrefeb("3").name);
+        Assert.Equal("Level2", Dradetix_Materal.GetMaterial("Level2").name);
+        Assert.Equal("3", Dradetix_Prefeb.GetPrefab("3").name);
         Assert.Equal("4", Dradetix_Resource.GetSprite("4").name);
-        Assert.Null(Dradetix_Materal.GetMateral("Level5"));
+        Assert.Null(Dradetix_Materal.GetMaterial("Level5"));
         string[] names = { "1", "2", "3", "4" };
-        Assert.Equal(names.Select(n => "Level" + n), Picks(() => Dradetix_Materal.GetRandomMateral()));
-        Assert.Equal(names, Picks(() => Dradetix_Prefeb.GetRandomSprite()));
+        Assert.Equal(names.Select(n => "Level" + n), Picks(() => Dradetix_Materal.GetRandomMaterial()));
+        Assert.Equal(names, Picks(() => Dradetix_Prefeb.GetRandomPrefab()));
         Assert.Equal(names, Picks(() => Dradetix_Resource.GetRandomSprite()));
     }
 
