@@ -57,7 +57,7 @@ public class Character : MonoBehaviour
                     _gm._table[fromID, toID]--;
                     _gm._table[toID, fromID]--;
                     _line.GetComponent<DrawLine>().AddLine(new Vector3(other.transform.position.x, other.transform.position.y, -0.5f));
-                    _gm.DebugTable2();
+                    _gm.CheckTable();
                 }
             }
             else if (fromID != toID)

@@ -19,7 +19,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     public bool _isSnap;
     public bool _isDebugLine;
     // Interface
-    [Header("[Denug]")]
+    [Header("[Debug]")]
     public Text _debugText;
     public GameObject _debugLine;
 
@@ -116,7 +116,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     //-----------------------------------------------------------
     void Start()
     {
-        ArchiveUpdate();
+        AchievementUpdate();
         Dradetix_Popup.instance.ShowSub (_moreGamesPop);
     }
 
@@ -130,7 +130,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
         EventManager.OnGetHint += this.RefreshText;
         EventManager.OnChangedHint += this.RefreshText;
         EventManager.OnInputESC += HideEffect;
-        EventManager.OnGPGSLogIn += ArchiveUpdate;
+        EventManager.OnGPGSLogIn += AchievementUpdate;
         EventManager.OnResultBtn_LoadNext += LoadNext;
         EventManager.OnResultBtn_Unlocking += UnlockingPop;
     }
@@ -141,7 +141,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
         EventManager.OnGetHint -= this.RefreshText;
         EventManager.OnChangedHint -= this.RefreshText;
         EventManager.OnInputESC -= HideEffect;
-        EventManager.OnGPGSLogIn -= ArchiveUpdate;
+        EventManager.OnGPGSLogIn -= AchievementUpdate;
         EventManager.OnResultBtn_LoadNext -= LoadNext;
         EventManager.OnResultBtn_Unlocking -= UnlockingPop;
     }
@@ -215,7 +215,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
             // Each hint reveals three more points of the solution path, counted from the start:
             // the second hint draws points 1 to 6.
-            _hintCoroutine = StartCoroutine(ShowHitNum(_hintUsed * 3, 0.2f));
+            _hintCoroutine = StartCoroutine(ShowHintNum(_hintUsed * 3, 0.2f));
             RefreshText();
             BF_DataManager.Instance.playerData._hintsNum--;
             EventManager.SetChangedHint();
@@ -231,7 +231,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     /// Draws the solution path one point at a time, waiting duration seconds between points,
     /// starting from the hint line's current vertex count.
     /// </summary>
-    public IEnumerator ShowHitNum(int setp, float duration)
+    public IEnumerator ShowHintNum(int step, float duration)
     {
         var points = BF_Table.Instance.GetTblDots(_dataIndex).DotPositions;
         int n = points.Length;
@@ -241,17 +241,16 @@ public class P3_GameManager : Singleton<P3_GameManager>
             {
                 // Clamp so the last hint never reads past the stored path. With 10 points, a
                 // fourth hint asks for 12 and draws 10.
-                if (setp > n)
+                if (step > n)
                 {
-                    setp = n;
+                    step = n;
                 }
 
 
-                for (int i = count; i < setp; i++)
+                for (int i = count; i < step; i++)
                 {
                     _lineHint.SetVertexCount(i + 1);
-                    var temp = points[i];
-                    _lineHint.SetPosition(i, temp);
+                    _lineHint.SetPosition(i, points[i]);
 
 
 
@@ -300,20 +299,20 @@ public class P3_GameManager : Singleton<P3_GameManager>
     }
 
 
-    public IEnumerator ShowHitNum_back(int setp, float duration)
+    public IEnumerator ShowHintNum_back(int step, float duration)
     {
-        var points = BF_Table.Instance.GetTblDots(GetDataindex()).DotPositions;
+        var points = BF_Table.Instance.GetTblDots(GetDataIndex()).DotPositions;
         int n = points.Length;
         int count = _lineHint.positionCount;
         if (n != count)
         {
-            if (setp > n)
+            if (step > n)
             {
-                setp = n;
+                step = n;
             }
 
 
-            for (int i = count ; i < setp; i++)
+            for (int i = count ; i < step; i++)
             {
                 _lineHint.SetVertexCount(i + 1);
                 var temp = points[i];
@@ -438,7 +437,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
     private void EraseAll()
     {
-        _line.gameObject.GetComponent<LineRenderer>().SetVertexCount(0);
+        _line.GetComponent<LineRenderer>().SetVertexCount(0);
         _lineTemp.SetVertexCount(0);
     }
 
@@ -458,7 +457,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
         Singleton<PopUp_Manager>.Instance._menu = Menu.Depth3_game;
 
         _dataIndex = n;
-        ChageBG();
+        ChangeBG();
         RefreshText();
         MakeUniqueDotsList(BF_Table.Instance.GetTblDots(n).DotPositions);
         MakeNeighbors(BF_Table.Instance.GetTblDots(n).DotPositions);
@@ -477,13 +476,13 @@ public class P3_GameManager : Singleton<P3_GameManager>
             _twoWayMark = GameObject.Find("TwoWay");
 
             _line.GetComponent<LineRenderer>().numCornerVertices = 0;
-            _lineHint.GetComponent<LineRenderer>().numCornerVertices = 0;
+            _lineHint.numCornerVertices = 0;
             _lineBg.GetComponent<LineRenderer>().numCornerVertices = 0;
         }
         else
         {
             _line.GetComponent<LineRenderer>().numCornerVertices = 10;
-            _lineHint.GetComponent<LineRenderer>().numCornerVertices = 10;
+            _lineHint.numCornerVertices = 10;
             _lineBg.GetComponent<LineRenderer>().numCornerVertices = 10;
         }
         // A hint still being drawn stops, and all drawn lines are cleared, so that a reload, a hint
@@ -494,9 +493,9 @@ public class P3_GameManager : Singleton<P3_GameManager>
         }
         _isOnHint = false;
         _lineHint.SetVertexCount(0);
-        _line.gameObject.GetComponent<LineRenderer>().SetVertexCount(0);
+        _line.GetComponent<LineRenderer>().SetVertexCount(0);
         _lineTemp.SetVertexCount(0);
-        _line.gameObject.GetComponent<DrawLine>().EffectAtLastDot();
+        _line.GetComponent<DrawLine>().EffectAtLastDot();
 
         // Moves the touch target to a fixed point, away from where the last touch left it.
         _target.transform.position = new Vector3(-3, -3, -1);
@@ -507,10 +506,8 @@ public class P3_GameManager : Singleton<P3_GameManager>
         CheckHelp();
     }
 
-    private void ChageBG()
+    private void ChangeBG()
     {
-        int tempLevel = BF_DataManager.Instance.playerData._selectlevel;
-        string tempLevelIndex = "Level" + (tempLevel + 1).ToString();
         _bgGradient.GetComponent<MeshRenderer>().material = Dradetix_Materal.GetRandomMaterial();
     }
 
@@ -570,7 +567,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     {
         HideEffect();
         _hintUsed = 0;
-        LoadStage(GetDataindex());
+        LoadStage(GetDataIndex());
         EventManager.SetCloseWinPop();
         Dradetix_Fade.Fade(new Color32(0, 0, 0, 255), 0.5f, FadeType.In);
     }
@@ -580,7 +577,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     /// last stage of the last level it also opens the coming-soon popup, but it still returns the
     /// index.
     /// </summary>
-    int GetDataindex()
+    int GetDataIndex()
     {
         int level = BF_DataManager.Instance.playerData._selectlevel;
         int stage = BF_DataManager.Instance.playerData._selectStage;
@@ -591,9 +588,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
             Dradetix_Popup.instance.Show(_commingSoonPop);
         }
 
-        int _dataIndex = BF_Table.Instance.GetTblLevel(level).stage[stage];
-
-        return _dataIndex;
+        return BF_Table.Instance.GetTblLevel(level).stage[stage];
 
     }
 
@@ -601,7 +596,6 @@ public class P3_GameManager : Singleton<P3_GameManager>
     public void MakeUniqueDotsList(Vector3[] points)
     {
         int count = points.Length;
-        int _index = 0;
 
         _lineBg.ClearLine();
 
@@ -614,7 +608,6 @@ public class P3_GameManager : Singleton<P3_GameManager>
             {
                 continue;
             }
-            _index++;
             _uniqueDotVectorList.AddNode(points[i]);
         }
         DrawDots();
@@ -740,15 +733,11 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
         if (count > 0)
         {
-            Transform[] temp = new Transform[_twoWayManager.transform.childCount];
-
-
             for (int i = 0; i < count; i++)
             {
                 int _start = points[i].start;
                 int _end = points[i].end;
-                temp[i] = _twoWayManager.transform.GetChild(i);
-                temp[i].GetComponent<TwoWayManager>().SetVisible(_table[_end, _start]);
+                _twoWayManager.transform.GetChild(i).GetComponent<TwoWayManager>().SetVisible(_table[_end, _start]);
 
 
             }
@@ -805,30 +794,27 @@ public class P3_GameManager : Singleton<P3_GameManager>
                // The manager is activated before instancing so the new marks appear under an
                // active parent.
                GameObject _temp = Dradetix_Prefeb.GetPrefab("TwowayMark");
-                _twoWayManager.gameObject.SetActive(true);
+                _twoWayManager.SetActive(true);
                 _Twoway = Instantiate(_temp, _twoWayManager.transform, true);
 
                 GraphNode<Vector3> _pointStart = _uniqueDotVectorList.GetNodeVec(_start);
                 GraphNode<Vector3> _pointEnd = _uniqueDotVectorList.GetNodeVec(_end);
 
-                float _x = _pointEnd.Data.x - _pointStart.Data.x;
-                float _y = _pointEnd.Data.y - _pointStart.Data.y;
-
                 Vector3 _vecCenter = Vector3.Lerp(
                     new Vector3(_pointStart.Data.x, _pointStart.Data.y, 0.5F),
                     new Vector3(_pointEnd.Data.x, _pointEnd.Data.y, 0.5F), 0.5F);
 
-                _Twoway.gameObject.GetComponent<TwoWayManager>().DrawLine(new Vector3(_pointStart.Data.x, _pointStart.Data.y, -0.8f)
+                _Twoway.GetComponent<TwoWayManager>().DrawLine(new Vector3(_pointStart.Data.x, _pointStart.Data.y, -0.8f)
                     , new Vector3(_pointEnd.Data.x, _pointEnd.Data.y, -0.8f));
                 _Twoway.transform.position = _vecCenter;
-                _Twoway.gameObject.GetComponent<TwoWayManager>()._id = i;
+                _Twoway.GetComponent<TwoWayManager>()._id = i;
             }
         }
     }
 
     //======================================================================================= debug
 
-    public void DebugTable2()
+    public void CheckTable()
     {
         int n = _table.GetUpperBound(1) + 1;
         int c = 0;
@@ -881,7 +867,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     {
         _isOndraw = false;
         _lineTemp.SetVertexCount(0);
-        _clickEft.transform.gameObject.active = false;
+        _clickEft.gameObject.active = false;
         Dradetix_SoundManager.instance.SuccessSnd();
         StartCoroutine(StageRewardPopup2(1.5f));
 
@@ -914,7 +900,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
         int level = BF_DataManager.Instance.playerData._selectlevel;
         int stage = BF_DataManager.Instance.playerData._selectStage;
 
-        int notResulpop = 0;
+        int rewardPopCount = 0;
 
         EventManager.SetClearStage();
         for (int i = 0; i < 5; i++)
@@ -926,12 +912,12 @@ public class P3_GameManager : Singleton<P3_GameManager>
                 _stageRewardManager._level = level;
 
             Dradetix_Popup.instance.Show(_stageRewardPop);
-                notResulpop++;
+                rewardPopCount++;
                 break;
             }
         }
 
-        if (notResulpop == 0)
+        if (rewardPopCount == 0)
         {
             StartCoroutine(ResultPopup(1.5f));
         }
@@ -946,7 +932,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
         int level = BF_DataManager.Instance.playerData._selectlevel;
         int stage = BF_DataManager.Instance.playerData._selectStage;
 
-        int notResulpop = 0;
+        int rewardPopCount = 0;
 
         EventManager.SetClearStage();
         for (int i = 0; i < 5; i++)
@@ -959,12 +945,12 @@ public class P3_GameManager : Singleton<P3_GameManager>
                 yield return new WaitForSeconds(time);
 
                 Dradetix_Popup.instance.Show(_stageRewardPop);
-                notResulpop++;
+                rewardPopCount++;
                 break;
             }
         }
 
-        if (notResulpop == 0)
+        if (rewardPopCount == 0)
         {
             StartCoroutine(ResultPopup(1.5f));
 
@@ -980,9 +966,9 @@ public class P3_GameManager : Singleton<P3_GameManager>
 
     //========================================================================================
 
-    //-------------------------------------------------- ARCHIVE
+    //-------------------------------------------------- ACHIEVEMENT
 
-    public void ArchiveUpdate ()
+    public void AchievementUpdate ()
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
@@ -994,12 +980,12 @@ public class P3_GameManager : Singleton<P3_GameManager>
             if (BF_DataManager.Instance.playerData._levelInfo[i].unLockedStageNum ==50)
             {
                 // Achievement ids are looked up 1-based, so level 0 uses entry 1.
-                StartCoroutine(ArchiveCheck(0.5f, BF_Table.Instance.GetTblGPGS(i + 1).gpgsID));
+                StartCoroutine(AchievementCheck(0.5f, BF_Table.Instance.GetTblGPGS(i + 1).gpgsID));
             }
         }
     }
 
-    public IEnumerator ArchiveCheck (float time, string id)
+    public IEnumerator AchievementCheck (float time, string id)
     {
         yield return new WaitForSeconds(time);
         Singleton<GPGS>.Instance.UnlockAchievement(id);
@@ -1009,7 +995,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
     /// Sends each level's achievement at most once, guarded by isArcheved. Levels at or past
     /// _archiveNum have none.
     /// </summary>
-    void ArchiveCheck(int level)
+    void AchievementCheck(int level)
     {
         if (level >= _archiveNum)
         {
@@ -1040,7 +1026,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
               BF_DataManager.Instance.playerData._selectlevel < _levlelimit
                 )
             {
-                ArchiveCheck(BF_DataManager.Instance.playerData._selectlevel);
+                AchievementCheck(BF_DataManager.Instance.playerData._selectlevel);
                 BF_DataManager.Instance.playerData._selectlevel++;
                 BF_DataManager.Instance.playerData._selectStage = 0;
                 BF_DataManager.Instance.playerData._levelInfo[level].unLockedStageNum = _stagelimit + 1;
@@ -1145,7 +1131,7 @@ public class P3_GameManager : Singleton<P3_GameManager>
                                     _clickEft.transform.position = hit.collider.transform.position;
 
 
-                                    _clickEft.transform.gameObject.active = true;
+                                    _clickEft.gameObject.active = true;
 
                                     _lineTemp.SetVertexCount(2);
                                     _lineTemp.SetPosition(1, (hit.collider.transform.position));
@@ -1186,12 +1172,12 @@ public class P3_GameManager : Singleton<P3_GameManager>
             if (_isOndraw)
             {
                 MoveCollider(worldTemp);
-                _lineTemp.GetComponent<LineRenderer>().SetPosition(1, worldTemp);
+                _lineTemp.SetPosition(1, worldTemp);
             }
         };
     }
 
-    //------------------------------------------------------------------------ deubug
+    //------------------------------------------------------------------------ debug
 
     public void ResetData()
     {
