@@ -16,7 +16,7 @@ public class DotsManager : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        EventManager.OnClearStage += ClearSucess;
+        EventManager.OnClearStage += ClearSuccess;
         EventManager.OnQuitStage += ClearQuit;
         EventManager.OnEditMode += SetEditMode;
         EventManager.OnHint += ShowNum;
@@ -27,13 +27,13 @@ public class DotsManager : MonoBehaviour
 
     private void OnDisable()
     {
-        EventManager.OnClearStage -= ClearSucess;
+        EventManager.OnClearStage -= ClearSuccess;
         EventManager.OnQuitStage -= ClearQuit;
         EventManager.OnEditMode -= SetEditMode;
         EventManager.OnHint -= ShowNum;
     }
 
-    void ClearSucess()
+    void ClearSuccess()
     {
         StartCoroutine(Clear(1.5f));
     }

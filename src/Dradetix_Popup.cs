@@ -11,12 +11,12 @@ public class Dradetix_Popup : MonoBehaviour {
     static GameObject showWnd = null;
 
     public static Dradetix_Popup instance;
-    static bool isAtive = false;
+    static bool isActive = false;
 
     // Use this for initialization
     void Awake()
     {
-        isAtive = false;
+        isActive = false;
 
         instance = this;
     }
@@ -34,7 +34,7 @@ public class Dradetix_Popup : MonoBehaviour {
 
             showWnd = wnd;
             showWnd.SetActive(true);
-            isAtive = true;
+            isActive = true;
         }
     }
 
@@ -54,14 +54,14 @@ public class Dradetix_Popup : MonoBehaviour {
     public void Hide()
     {
         showWnd.SetActive(false);
-        isAtive = false;
+        isActive = false;
 
     }
 
     public void Hide(GameObject wnd)
     {
         wnd.SetActive(false);
-        isAtive = false;
+        isActive = false;
 
     }
 
@@ -91,7 +91,7 @@ public class Dradetix_Popup : MonoBehaviour {
         {
             // 두개의 팝업 동시에 보이면 안된다.
             // 현제 보이는 팝업이 있는지 체크한다.
-            if (isAtive)
+            if (isActive)
             {
                 return true;
             }

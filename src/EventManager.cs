@@ -8,7 +8,7 @@ public static class EventManager
     public static event Action OnChangeLanguage;
     public static event Action OnChangedHint;
     public static event Action OnGetHint;
-    public static event Action OnCheckEverySecound;
+    public static event Action OnCheckEverySecond;
     public static event Action OnClearStage;
     public static event Action OnCloseWinPop;
     public static event Action<bool> OnEditMode;

@@ -123,13 +123,13 @@ public class ItemManager : MonoBehaviour
     /// Uses the same roll as OpenRandomBox but grants nothing; with several draws only the last
     /// match is returned, and 0 when nothing matched.
     /// </summary>
-    public static int GetRandomBoxITemID(int itemID, int dropnum)
+    public static int GetRandomBoxItemID(int itemID, int dropnum)
     {
         int maxlength = BF_Singleton< BF_Table>.Instance.GetTblRandomBox(BF_Singleton< BF_Table>.Instance.GetTblItem(itemID).value1).RandomItem.Length;
 
         int probSum = 0;
 
-        int _randiomItemID = 0;
+        int _randomItemID = 0;
 
         RandomItem[] randomItem =BF_Singleton< BF_Table>.Instance.GetTblRandomBox(BF_Singleton< BF_Table>.Instance.GetTblItem(itemID).value1).RandomItem;
         probTable[] probTables = new probTable[maxlength];
@@ -157,11 +157,11 @@ public class ItemManager : MonoBehaviour
             {
                 if (rnd >= probTables[j].probMin && rnd <= probTables[j].probMax)
                 {
-                    _randiomItemID = probTables[j].itemID;
+                    _randomItemID = probTables[j].itemID;
                 }
             }
         }
-        return _randiomItemID;
+        return _randomItemID;
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class ItemManager : MonoBehaviour
         RandomItem[] randomItem = BF_Singleton<BF_Table>.Instance.GetTblRandomBox(BF_Singleton<BF_Table>.Instance.GetTblItem(itemID).value1).RandomItem;
         probTable[] probTables = new probTable[maxlength];
 
-        ItemType dropType = (ItemType)BF_Singleton<BF_Table>.Instance.GetTblRandomBox(BF_Singleton<BF_Table>.Instance.GetTblItem(itemID).value1).itmeType;
+        ItemType dropType = (ItemType)BF_Singleton<BF_Table>.Instance.GetTblRandomBox(BF_Singleton<BF_Table>.Instance.GetTblItem(itemID).value1).itemType;
 
         for (int i = 0; i < maxlength; i++)
         {

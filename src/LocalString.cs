@@ -46,15 +46,15 @@ public class LocalString : MonoBehaviour {
 	private void Refresh()
 	{
 
-		int jsonCnt = locasDatas.Count;
+		int count = locasDatas.Count;
 		
 		_lang = BF_Singleton_MonoBehaviour<BF_App>.Instance.LoadLanguage();
 		
-		for(int i = 0 ; i < jsonCnt;i++)
+		for(int i = 0 ; i < count;i++)
 		{
 			// The saved language number indexes the row's language array. A null string leaves the
 			// label's current text as it is.
-			string str = BF_Singleton<BF_Table>.Instance.GetTblStringCommon(locasDatas[i]._stringID).language[(int)_lang].str;
+			string str = BF_Singleton<BF_Table>.Instance.GetTblStringCommon(locasDatas[i]._stringID).language[_lang].str;
 			
 			if (str != null) 
 			{

@@ -15,17 +15,17 @@ public class OnewayManager : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        EventManager.OnClearStage += ClearSucess;
+        EventManager.OnClearStage += ClearSuccess;
         EventManager.OnQuitStage += ClearQuit;
     }
 
     private void OnDisable()
     {
-        EventManager.OnClearStage -= ClearSucess;
+        EventManager.OnClearStage -= ClearSuccess;
         EventManager.OnQuitStage -= ClearQuit;
     }
 
-    void ClearSucess()
+    void ClearSuccess()
     {
         // On a clear, the piece stays on screen for 1.5 seconds before it returns to the pool;
         // quitting returns it at once.

@@ -32,12 +32,12 @@ public class P3_Cheat : MonoBehaviour {
 
 	void OnEnable()
 	{
-		EventManager.OnCheckEverySecound += Refresh;
+		EventManager.OnCheckEverySecond += Refresh;
 	}
 
 	void OnDisable()
 	{
-		EventManager.OnCheckEverySecound -= Refresh;
+		EventManager.OnCheckEverySecond -= Refresh;
 	}
 
 	void Refresh () {

@@ -27,7 +27,7 @@ public class P3_Shop : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        _price.text = IAP_manager.GeLocalPrice(BF_Table.Instance.GetTblShop(_ShopID).productID);
+        _price.text = IAP_manager.GetLocalPrice(BF_Table.Instance.GetTblShop(_ShopID).productID);
 
         EventManager.OnLevelUnlocked += Close;
     }

@@ -13,7 +13,7 @@ public class Score
     public void Add(int score)
     {
         // An amount outside _min to _max is not added, and the total never exceeds 999999.
-        if (Assert(score) == false)
+        if (IsInRange(score) == false)
         {
             return;
         }
@@ -32,7 +32,7 @@ public class Score
         _score = Mathf.Min(_score, _scoreMax);
     }
 
-    bool Assert(int score)
+    bool IsInRange(int score)
     {
         if (_min <= score && score <= _max)
         { return true; }

@@ -2,32 +2,32 @@ using UnityEngine;
 
 public class Timer
 {
-    float _elapedTime;
-    float _limiTime;
+    float _elapsedTime;
+    float _limitTime;
 
     public Timer(float limitTime)
     {
-        _elapedTime = 0;
-        _limiTime = limitTime;
+        _elapsedTime = 0;
+        _limitTime = limitTime;
     }
 
     public void Update(float deltaTime)
     {
         // Elapsed time is held at the limit, so IsTimeOut stays true until Reset. A limit of zero
         // or less counts as timed out at once.
-        _elapedTime = Mathf.Min(_elapedTime + deltaTime, _limiTime);
+        _elapsedTime = Mathf.Min(_elapsedTime + deltaTime, _limitTime);
     }
 
     public bool IsTimeOut
     {
         get
         {
-            return (_elapedTime >= _limiTime);
+            return (_elapsedTime >= _limitTime);
         }
     }
 
     public void Reset()
     {
-        _elapedTime = 0;
+        _elapsedTime = 0;
     }
 }

@@ -61,7 +61,7 @@ namespace EVVONEX
 		/// <summary>
 		/// Achievement ids, kept beside the leaderboard ids above.
 		/// </summary>
-		public static string[] aAcievementID = new string[] {
+		public static string[] aAchievementID = new string[] {
 			"achievement1", "achievement2", "achievement3", "achievement4", "achievement5"
 		};
 		

@@ -290,7 +290,7 @@ namespace EVVONEX
                     // This table is keyed by groupID, not index.
                     tbl.groupID = int.Parse(szSplit[n++]);
                     tbl.name = szSplit[n++];
-                    tbl.itmeType = int.Parse(szSplit[n++]);
+                    tbl.itemType = int.Parse(szSplit[n++]);
 
                     // A count column comes first, then that many (prob, itemID) pairs.
                     int nCount = int.Parse(szSplit[n++]);

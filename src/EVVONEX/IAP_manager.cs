@@ -210,7 +210,7 @@ namespace EVVONEX
         /// Returns an empty string until the store is initialized, so price labels must tolerate
         /// blank text. An id that was never registered makes WithID return null and this throws.
         /// </summary>
-        public static string GeLocalPrice(string id)
+        public static string GetLocalPrice(string id)
         {
             string str;
             if (m_StoreController != null)

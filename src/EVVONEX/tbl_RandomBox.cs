@@ -9,7 +9,7 @@ namespace EVVONEX
 
         public int groupID;
         public string name;
-        public int itmeType;
+        public int itemType;
 
         public RandomItem[] RandomItem;
 
