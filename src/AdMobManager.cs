@@ -52,9 +52,7 @@ public class AdMobManager : MonoBehaviour {
     {
         // appId 등록
         // Google mobile Ad setting
-        string appId;
-        appId = android_appId;
-        MobileAds.Initialize (appId);
+        MobileAds.Initialize (android_appId);
 
         // When _noADs is set, bannerView and interstitialAd stay null, so ShowBannerAd,
         // HideBannerAd and ShowInterstitialAd must not be called in that state.
@@ -118,10 +116,7 @@ public class AdMobManager : MonoBehaviour {
 
 	public void RequestBannerAd()
 	{
-		string adUnitId;
-        adUnitId = android_banner_id;
-
-        bannerView = new BannerView (adUnitId, AdSize.Banner, AdPosition.Top);
+        bannerView = new BannerView (android_banner_id, AdSize.Banner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().AddExtra("max_ad_content_rating", "PG" ).Build ();
         bannerView.LoadAd (request);
 	}
@@ -163,11 +158,8 @@ public class AdMobManager : MonoBehaviour {
 
     private void RequestInterstitialAd ()
     {
-        string adUnitId;
-        adUnitId = android_interstitial_id;
-
         // Request
-        interstitialAd = new InterstitialAd (adUnitId);
+        interstitialAd = new InterstitialAd (android_interstitial_id);
         AdRequest request = new AdRequest.Builder().AddExtra( "max_ad_content_rating", "PG" ).Build ();
         interstitialAd.LoadAd (request);
         // Each new InterstitialAd is a fresh object, so the close handler has to be attached to
@@ -207,12 +199,9 @@ public class AdMobManager : MonoBehaviour {
 
     private void RequestRewardBasedVideo_get1 ()
     {
-        string adUnitId;
-        adUnitId = android_RewardVideo_get1_id;
-
         // Request Reward Video Ad
         AdRequest request = new AdRequest.Builder().AddExtra( "max_ad_content_rating", "PG" ).Build ();
-        rewardBasedVideo.LoadAd (request, adUnitId);
+        rewardBasedVideo.LoadAd (request, android_RewardVideo_get1_id);
     }
 
     /// <summary>
@@ -275,9 +264,6 @@ public class AdMobManager : MonoBehaviour {
     /// </summary>
     public void HandleRewardBasedVideoRewarded (object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-
         ItemManager.ItemUse(_itemID);
     }
 

@@ -63,7 +63,7 @@ public class DotsManager : MonoBehaviour
     {
         // A hint of n reveals the labels of the first n dots. Labels already shown stay visible.
         if(_index + 1 <= n)
-            _text.transform.gameObject.SetActive(true);
+            _text.gameObject.SetActive(true);
     }
 
 }

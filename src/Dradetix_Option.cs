@@ -54,16 +54,16 @@ public class Dradetix_Option : MonoBehaviour {
     }
     public void SetSound(bool on)
     {
-        PlayerPrefs.SetInt("Sound", (on == true) ? 1 : 0);
+        PlayerPrefs.SetInt("Sound", on ? 1 : 0);
     }
     public void SetSoundEffect(bool on)
     {
-        PlayerPrefs.SetInt("SoundEffect", (on == true) ? 1 : 0);
+        PlayerPrefs.SetInt("SoundEffect", on ? 1 : 0);
     }
     public void SetVibrate(bool on)
     {
-        PlayerPrefs.SetInt("Vibrate", (on == true) ? 1 : 0);
-        if (on == true)
+        PlayerPrefs.SetInt("Vibrate", on ? 1 : 0);
+        if (on)
         {
             Dradetix_Vibration.Vibrate(15);
         }

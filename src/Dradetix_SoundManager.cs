@@ -33,13 +33,13 @@ public class Dradetix_SoundManager : MonoBehaviour {
         {
             int isSound = PlayerPrefs.HasKey("Sound") ? PlayerPrefs.GetInt("Sound") : 1;
             // A stored value of 0 disables the source, and every other value enables it.
-            _BGM.enabled = isSound > 0 ? true : false;
+            _BGM.enabled = isSound > 0;
         }
 
         if (null != _SoundEffect)
         {
             int isSoundEffect = PlayerPrefs.HasKey("SoundEffect") ? PlayerPrefs.GetInt("SoundEffect") : 1;
-            _SoundEffect.enabled = isSoundEffect > 0 ? true : false;
+            _SoundEffect.enabled = isSoundEffect > 0;
         }
     }
 
@@ -51,14 +51,14 @@ public class Dradetix_SoundManager : MonoBehaviour {
     {
         if (_SoundEffect.enabled)
         {
-            PlayerPrefs.SetInt("Sound", (on == true) ? 1 : 0);
+            PlayerPrefs.SetInt("Sound", on ? 1 : 0);
         }
     }
     public void SetSoundEffect(bool on)
     {
         if (_SoundEffect.enabled)
         {
-            PlayerPrefs.SetInt("SoundEffect", (on == true) ? 1 : 0);
+            PlayerPrefs.SetInt("SoundEffect", on ? 1 : 0);
         }
     }
 

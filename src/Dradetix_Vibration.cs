@@ -73,7 +73,6 @@ public class Dradetix_Vibration : MonoBehaviour {
     {
         // With no setting stored, the default is on.
         int isVib = PlayerPrefs.HasKey("Vibrate") ? PlayerPrefs.GetInt("Vibrate") : 1;
-        bool bTab = isVib > 0 ? true : false;
-        return bTab;
+        return isVib > 0;
     }
 }

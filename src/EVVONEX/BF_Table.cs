@@ -148,7 +148,7 @@ namespace EVVONEX
                         tbl.language[j] = new Language();
                         // Turns the two characters backslash and n, as typed in the table, into a
                         // real line break.
-                        tbl.language[j].str = szSplit[n++].ToString().Replace("\\n", "\n");
+                        tbl.language[j].str = szSplit[n++].Replace("\\n", "\n");
                     }
 
                     m_tblStringCommon[tbl.index] = tbl;
