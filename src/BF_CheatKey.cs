@@ -19,7 +19,7 @@ public class BF_CheatKey : BF_Singleton_MonoBehaviour<BF_CheatKey>
 			int language = BF_App.Instance.LoadLanguage();
 			language++;
 			// Wraps after 2, so the stored value cycles 0, 1, 2 and back to 0.
-			if(language == 3)
+			if(language == (int)eLanguage.None)
 			{
 				language = 0;
 			}

@@ -12,7 +12,7 @@ namespace EVVONEX
 		
 		[HideInInspector] public string country;
 		[SerializeField] public eLanguage selectLanguage = eLanguage.None;
-		public int language      = 3;
+		public int language      = (int)eLanguage.None;
 		public DateTime _quitTime;
 		public EventSystem eventSystem;
 		#endregion
@@ -70,20 +70,20 @@ namespace EVVONEX
 		void SetLanguage()
 		{
             this.language = this.LoadLanguage();
-            if(language == 3)
+            if(language == (int)eLanguage.None)
 			{
 				switch(BF_SystemInfomation.Language)
 				{
 				case SystemLanguage.Korean:
-					language = 0;
+					language = (int)eLanguage.Korean;
 					break;
 
 				case SystemLanguage.Spanish:
-					this.language = 2;
+					this.language = (int)eLanguage.Spanish;
 					break;
 
 				default:
-					this.language = 1;
+					this.language = (int)eLanguage.English;
 					break;
 				}
 				SaveLanguage(language);
@@ -97,8 +97,7 @@ namespace EVVONEX
 
         public int LoadLanguage()
         {
-            int ret = BF_PlayerPrefs.GetInt(BF_Define.KEY_SETTING_LANGUAGE, 3);
-			return ret;
+            return BF_PlayerPrefs.GetInt(BF_Define.KEY_SETTING_LANGUAGE, (int)eLanguage.None);
 		}
 
         public static void DebugLog(string _str)
@@ -110,8 +109,7 @@ namespace EVVONEX
 
         public void WriteTimestamp(string key, DateTime time)
         {
-            long temp = time.ToBinary();
-            PlayerPrefs.SetString(key, temp.ToString());
+            PlayerPrefs.SetString(key, time.ToBinary().ToString());
         }
 
 		public DateTime ReadTimestamp(string key, DateTime defaultValue)
