@@ -72,12 +72,12 @@ public class Level : MonoBehaviour {
 		_bgImg.color = BF_Singleton<BF_Table> .Instance.GetTblLevel(_levelID).bgColor;
 		// A locked level shows no stage count; _stage keeps whatever text it had before.
 		if (BF_Singleton<BF_DataManager>.Instance.playerData._levelInfo [_levelID].islock) {
-			_lockImg.gameObject.SetActive (true);
+			_lockImg.SetActive (true);
 			_levelBtn.onClick.RemoveListener (LoadStage);
 			_levelBtn.onClick.RemoveListener (BuyLevel);
 			_levelBtn.onClick.AddListener (BuyLevel);
 		} else {
-			_lockImg.gameObject.SetActive (false);
+			_lockImg.SetActive (false);
 			_stage.text = BF_Singleton<BF_DataManager>.Instance.playerData._levelInfo [_levelID].unLockedStageNum.ToString ()+
 				" / "+ BF_Singleton<BF_Table>.Instance.GetTblLevel(_levelID).numofStage.ToString();
 			_levelBtn.onClick.RemoveListener (BuyLevel);

@@ -20,9 +20,7 @@ public class P3_Cheat : MonoBehaviour {
 
 	void Awake()
 	{
-		_btnHint = _btnHint.gameObject.GetComponent<Button> ();
 		_btnHint.onClick.AddListener (() => ChangeHint ());
-        _btnUnlockStage = _btnUnlockStage.gameObject.GetComponent<Button>();
         _btnUnlockStage.onClick.AddListener(() => UnLockAllStage());
 	}
 	// Use this for initialization
